@@ -1,0 +1,17 @@
+using Elvelin.MyFarm.Enums;
+
+namespace Elvelin.MyFarm.Events
+{
+    /// <summary>
+    /// Published when the app language changes to the given value.
+    /// </summary>
+    public class LanguageChanged
+    {
+        public Language Language { get; set; }
+
+        public LanguageChanged(Language language)
+        {
+            Language = language;
+        }
+    }
+}
