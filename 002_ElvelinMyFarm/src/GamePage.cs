@@ -5,6 +5,7 @@ using Elvelin.MyFarm.Factories;
 using Elvelin.MyFarm.Language;
 using Autofac;
 using CocosSharp;
+using CocosSharp.Forms;
 using EventAggregatorPortable;
 using Xamarin.Forms;
 

@@ -209,12 +209,12 @@ namespace Elvelin.MyFarm
         /// </summary>
         private void BuyProduct(object obj)
         {
-            _eventAggregator.PublishEvent(new BuyPremiumRequest(BuyPremiumEnum.Buy));
+            _eventAggregator.PublishEvent(new BuyPremiumRequest(BuyPremiumEnum.PremiumBuyRequest));
         }
 
         private void Restore(object obj)
         {
-            _eventAggregator.PublishEvent(new BuyPremiumRequest(BuyPremiumEnum.Restore));
+            _eventAggregator.PublishEvent(new BuyPremiumRequest(BuyPremiumEnum.PremiumRestore));
         }
 
         private void Cancel()

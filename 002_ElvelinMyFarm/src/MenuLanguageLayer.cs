@@ -1,7 +1,6 @@
 using Elvelin.MyFarm.Entities;
 using Elvelin.MyFarm.Entities.System;
 using Elvelin.MyFarm.Enums;
-using Elvelin.MyFarm.Devices.ScreenSize;
 using Elvelin.MyFarm.Language;
 
 using CocosSharp;

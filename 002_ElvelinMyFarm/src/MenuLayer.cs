@@ -1,6 +1,5 @@
 using System.Threading;
 using Elvelin.MyFarm.Enums;
-using Elvelin.MyFarm.Enums.EnumHelpers;
 using Elvelin.MyFarm.Events;
 using Elvelin.MyFarm.Factories;
 using Elvelin.MyFarm.Helpers;
@@ -332,7 +331,7 @@ namespace Elvelin.MyFarm
         private void ShowBuyPremium()
         {
             // The request event is sent before the purchase scene is pushed.
-            _eventAggregator.PublishEvent(new BuyPremiumRequest(BuyPremiumEnum.Exit));
+            _eventAggregator.PublishEvent(new BuyPremiumRequest(BuyPremiumEnum.PremiumShow));
             var scene = new CCScene(Scene);
             scene.Name = "Menu-BuyPremium";
             var layer = new MenuBuyPremiumLayer(_eventAggregator);

@@ -3,7 +3,6 @@ using Elvelin.MyFarm.Enums;
 
 using CocosSharp;
 
-using CocosDenshion;
 
 using EventAggregatorPortable;
 

@@ -1,8 +1,6 @@
 using Elvelin.MyFarm.Animations;
-using Elvelin.MyFarm.Drawing;
 using Elvelin.MyFarm.Enums;
 using Elvelin.MyFarm.Helpers;
-using Elvelin.MyFarm.InputHandler;
 using Elvelin.MyFarm.Sounds;
 using CocosSharp;
 

@@ -65,7 +65,7 @@ namespace Elvelin.MyFarm.Entities
 
         public async void StartMainAnimation()
         {
-            var rand = new System.Random();
+            var rand = new global::System.Random();
             // Drift to the right of 3.00 to 5.99 kite widths; for a kite 50 wide, 150 to 299.5.
             var plX = rand.Next(300, 600) / 100f * ScaledContentSize.Width;
             // One kite height above MaxY, so it is fully out of view before removal.

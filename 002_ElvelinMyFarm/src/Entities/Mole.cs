@@ -59,12 +59,12 @@ namespace Elvelin.MyFarm.Entities
 
         public async void OnClick()
         {
-            BaseSound ahoj = new BaseSound("Sounds/ahoj.wav");
+            BaseSound ahoj = new BaseSound("Sounds/ahoj.wav", 1.7f);
             Task soundTask = PlayAndStopBefore(ahoj);
 
             // Two frames per second for three seconds, then the frames stop, leaving the last
             // frame shown.
-            FramesAction framesAction = new FramesAction(MoleAnimal, frameTime: 0.5f);
+            FramesAction framesAction = new FramesAction(MoleAnimal, speed: 0.5f);
             MoleAnimal.RunAction(framesAction.RepeatForever);
 
             await Task.Delay(3000);

@@ -5,7 +5,7 @@ using CocosSharp;
 namespace Elvelin.MyFarm.Entities
 {
     using Elvelin.MyFarm.Sounds;
-    using System.Threading.Tasks;
+    using global::System.Threading.Tasks;
 
     /// <summary>
     /// Moon that carries an owl; tapping the owl swaps its frame while it hoots.

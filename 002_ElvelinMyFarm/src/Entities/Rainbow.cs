@@ -33,7 +33,7 @@ namespace Elvelin.MyFarm.Entities
 
             // Sound starts 0.6 s late, with the rise already under way; the method awaits it after
             // the rainbow sinks back.
-            var soundTask = PlaySound(delay:0.6f);
+            var soundTask = PlaySound(delaySeconds:0.6f);
             await _moveAction.RunExponentialOut(endPoint);
             await _moveAction.RunExponentialIn(StartPoint);
             await soundTask;

@@ -35,7 +35,7 @@ namespace Elvelin.MyFarm.Entities
             AddChild(Body);
             AddChild(Head);
 
-            Box = new BoxEntity(@"Images/Stork/storkBox.png", new BoxRemoval("stork"), 10, new System.DateTime(2018, 3, 16)) { AnchorPoint = CCPoint.AnchorMiddleBottom };
+            Box = new BoxEntity(@"Images/Stork/storkBox.png", new BoxRemoval("stork"), 10, new global::System.DateTime(2018, 3, 16)) { AnchorPoint = CCPoint.AnchorMiddleBottom };
             Box.Position = Box.Position.Offset(0, 130 * GlobalSettings.Scale);
             Box.BlendFunc = CCBlendFunc.NonPremultiplied;
             // The box is made and styled, then dropped, so no box is attached.

@@ -73,9 +73,9 @@ namespace Elvelin.MyFarm.Entities
             _isSoundOn = true;
             var lang = GlobalSettings.CurrentLanguage.ToString().ToLower();
             // Portuguese uses the Brazilian sound files.
-            if (lang == Language.Portuguese.ToString().ToLower())
+            if (lang == Enums.Language.Portuguese.ToString().ToLower())
             {
-                lang = Language.Brazilian.ToString().ToLower();
+                lang = Enums.Language.Brazilian.ToString().ToLower();
             }
 
             // File name is the type name and language in lower case, e.g.

@@ -119,7 +119,7 @@ namespace Elvelin.MyFarm.Entities
             Sound = new BaseSound("Sounds/train02.wav", 1.7f);
         }
 
-        private void OnTouchesBegan(System.Collections.Generic.List<CCTouch> touches, CCEvent touchEvent)
+        private void OnTouchesBegan(global::System.Collections.Generic.List<CCTouch> touches, CCEvent touchEvent)
         {
             var stopAction1 = new StopAction(this);
 

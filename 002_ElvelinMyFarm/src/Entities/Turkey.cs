@@ -1,5 +1,4 @@
 using Elvelin.MyFarm.Animations;
-using Elvelin.MyFarm.Drawing;
 using Elvelin.MyFarm.Enums;
 using Elvelin.MyFarm.Helpers;
 using Elvelin.MyFarm.Sounds;

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Elvelin.MyFarm.Animations;
-using Elvelin.MyFarm.Drawing;
 using Elvelin.MyFarm.Enums;
 using Elvelin.MyFarm.Helpers;
 using Elvelin.MyFarm.Interfaces;

@@ -7,9 +7,9 @@ namespace Elvelin.MyFarm.Events
     /// </summary>
     public class LanguageChanged
     {
-        public Language Language { get; set; }
+        public Enums.Language Language { get; set; }
 
-        public LanguageChanged(Language language)
+        public LanguageChanged(Enums.Language language)
         {
             Language = language;
         }
