@@ -15,6 +15,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Android.Content;
 using EventAggregatorPortable;
+using GlobalEvents = EventAggregatorPortable.GlobalEvents;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Firebase.Analytics;
