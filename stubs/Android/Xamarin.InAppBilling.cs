@@ -29,11 +29,14 @@ namespace Xamarin.InAppBilling
             _activity = activity;
         }
 
-        /// <summary>For tests only: the store reports the product as owned from now on (in this process).</summary>
-        public static void MarkOwnedByTest(string productId)
+        /// <summary>For tests only: the store reports the product as owned (or not) from now on (in this process).</summary>
+        public static void MarkOwnedByTest(string productId, bool owned = true)
         {
             lock (Owned)
-                Owned.Add(productId);
+                if (owned)
+                    Owned.Add(productId);
+                else
+                    Owned.Remove(productId);
         }
 
         internal static bool IsOwned(string productId)
