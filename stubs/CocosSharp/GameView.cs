@@ -35,7 +35,18 @@ namespace CocosSharp
         public CCDirector Director { get; } = new CCDirector();
         public CCSizeI DesignResolution { get; set; }
         public CCViewResolutionPolicy ResolutionPolicy { get; set; }
-        public bool Paused { get; set; }
+        bool paused;
+
+        public bool Paused
+        {
+            get => paused;
+            set
+            {
+                if (value != paused)
+                    Console.WriteLine(value ? "[view] paused" : "[view] resumed");
+                paused = value;
+            }
+        }
         internal ViewContext Context { get; } = new ViewContext();
 
         public void RunWithScene(CCScene scene) => Director.RunWithScene(scene);

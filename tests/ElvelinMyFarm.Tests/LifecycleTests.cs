@@ -1,0 +1,33 @@
+using System.Threading;
+using Elvelin.MyFarm.Factories;
+using Xunit;
+
+namespace Elvelin.MyFarm.Tests
+{
+    public class LifecycleTests
+    {
+        [Fact]
+        public void HomeStopsMusicAndSchedulerPausesTheViewAndExitsAfterThirtySecondsUnlessReturned()
+        {
+            var phone = new Phone().Play();
+            phone.Home();
+            Assert.Contains("stop music", phone.Log);
+            Assert.True(phone.View.Paused);
+
+            Thread.Sleep(1500);
+            phone.Return();
+            Thread.Sleep(1500);
+            Assert.False(phone.View.Paused);
+            var ticks = Scheduler.GlobalTimer;
+            phone.Step(25);
+            Assert.Equal(ticks, Scheduler.GlobalTimer);
+
+            phone.Home();
+            Thread.Sleep(28500);
+            Assert.Null(phone.ExitCode);
+            Thread.Sleep(3000);
+            Assert.Equal(0, phone.ExitCode);
+            Assert.True(phone.Activity.IsFinishing);
+        }
+    }
+}
