@@ -149,27 +149,27 @@ namespace Elvelin.MyFarm
             // 320 x 200 * scale.
             if (GlobalSettings.CurrentLanguage == Enums.Language.English)
             {
-                labelRestore.ContentSize = ContentSize = new CCSize(290 * scale, 200 * scale);
+                labelRestore.ContentSize = new CCSize(290 * scale, 200 * scale);
             }
             else if (GlobalSettings.CurrentLanguage == Enums.Language.Russian)
             {
-                labelRestore.ContentSize = ContentSize = new CCSize(340 * scale, 200 * scale);
+                labelRestore.ContentSize = new CCSize(340 * scale, 200 * scale);
             }
             else if (GlobalSettings.CurrentLanguage == Enums.Language.German)
             {
-                labelRestore.ContentSize = ContentSize = new CCSize(370 * scale, 240 * scale);
+                labelRestore.ContentSize = new CCSize(370 * scale, 240 * scale);
             }
             else if (GlobalSettings.CurrentLanguage == Enums.Language.Italian)
             {
-                labelRestore.ContentSize = ContentSize = new CCSize(500 * scale, 240 * scale);
+                labelRestore.ContentSize = new CCSize(500 * scale, 240 * scale);
             }
             else if (GlobalSettings.CurrentLanguage == Enums.Language.Brazilian)
             {
-                labelRestore.ContentSize = ContentSize = new CCSize(500 * scale, 240 * scale);
+                labelRestore.ContentSize = new CCSize(500 * scale, 240 * scale);
             }
             else if (GlobalSettings.CurrentLanguage == Enums.Language.Portuguese)
             {
-                labelRestore.ContentSize = ContentSize = new CCSize(500 * scale, 240 * scale);
+                labelRestore.ContentSize = new CCSize(500 * scale, 240 * scale);
             }
             // Wrapping the label in a menu item makes the text itself the restore button.
             var item2 = new CCMenuItemLabel(labelRestore, obj =>

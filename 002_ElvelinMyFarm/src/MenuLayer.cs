@@ -184,7 +184,7 @@ namespace Elvelin.MyFarm
             _buttonMoreGames.PositionX = _buttonMoreGames.ContentSize.Width;
             _buttonMoreGames.Scale = 0.80128205f;
 
-            _buttonsMenuLeft = new CCMenu(_buttonMusicItem, _buttonLockItem, _buttonFlagItem, _buttonMoreGames);         
+            _buttonsMenuLeft = new CCMenu(_buttonMusicItem, _buttonSoundItem, _buttonLockItem, _buttonFlagItem, _buttonMoreGames);         
             _buttonsMenuLeft.AlignItemsVertically(20*GlobalSettings.Scale);
             AddChild(_buttonsMenuLeft);
             _buttonsMenuLeft.ZOrder = -4;
