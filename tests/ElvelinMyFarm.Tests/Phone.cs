@@ -44,6 +44,7 @@ namespace Elvelin.MyFarm.Tests
             GlobalSettings.PremiumVersion = false;
             Scheduler.GlobalTimer = 0;
             Scheduler.InactivityTimer = 0;
+            Entities.BoxEntity.RemovedTemporary = new System.Collections.Generic.List<string>();
 
             Activity = new MainActivity();
             Device.CallActivityOnCreate(Activity, null);

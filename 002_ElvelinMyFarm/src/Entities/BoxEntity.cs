@@ -146,9 +146,13 @@ namespace Elvelin.MyFarm.Entities
 
         public void OnEventHandler(BoxRemoveReq e)
         {
-            // An already dismissed box ignores further unlock events.
+            // An already dismissed box ignores further unlock events; one still shown after another
+            // box of its name (e.g. the builder's throwaway) took the event is taken off now.
             if (IsDismissed())
+            {
+                Dismiss();
                 return;
+            }
             if (_removal.Name == e.Name)
             {
                 var soundService = new SoundService(new BaseSound("Sounds/appear06fast.wav", 2));

@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using CocosSharp;
+using Elvelin.MyFarm.Entities;
+using Elvelin.MyFarm.Entities.Features;
+using Elvelin.MyFarm.Enums;
+using Elvelin.MyFarm.Events;
+using Elvelin.MyFarm.Factories;
+using Elvelin.MyFarm.Language;
+using EventAggregatorPortable;
+using Xunit;
+
+namespace Elvelin.MyFarm.Tests
+{
+    public class AnimalTests
+    {
+        static List<T> OnLayer<T>(Phone phone) => phone.View.Director.RunningScene.Children[0].Children.OfType<T>().ToList();
+
+        static void Tap(Phone phone, CCNode node, int times = 1)
+        {
+            for (var i = 0; i < times; i++)
+                phone.Tap(node.BoundingBoxTransformedToWorld.MidX, node.BoundingBoxTransformedToWorld.MidY);
+        }
+
+        // Sounds start on the thread pool (the game's own Task.Run), so their line comes a moment later.
+        static void Heard(Phone phone, params string[] sounds)
+        {
+            for (var i = 0; i < 40 && !sounds.Any(s => phone.Log.Contains("play effect " + s)); i++)
+                Thread.Sleep(25);
+            Assert.Contains(sounds, s => phone.Log.Contains("play effect " + s));
+        }
+
+        class Removals : ISubscriber<BoxRemoveReq>
+        {
+            public readonly List<string> Names = new List<string>();
+            public void OnEventHandler(BoxRemoveReq e) => Names.Add(e.Name);
+        }
+
+        // Swipes the tree; the fruit is swapped after the game's own real-time Task.Delay, on the view's next tick.
+        static void SwipeTree(Phone phone, TreeWithFruits tree, float dx)
+        {
+            var fruit = tree.CurrentFruit;
+            phone.Swipe(1225 - dx / 2, 175, 1225 + dx / 2, 175);
+            for (var i = 0; i < 60 && tree.CurrentFruit == fruit; i++)
+            {
+                Thread.Sleep(50);
+                phone.Step(0.03f);
+            }
+            phone.Step(3);
+        }
+
+        [Fact]
+        public void AnimalTalksSwipeBringsTheBoxedTurtleItsCloudTapsOpenItAndIdleChangesTheAnimal()
+        {
+            // Removals last for the process; an earlier test's must not open this start's boxes.
+            BoxEntity.RemovedTemporary.Clear();
+            var phone = new Phone().Play();
+            var p = phone.Find("WalkingAnimalBody");
+            phone.Tap(p.X, p.Y);
+            phone.Step(0.1f);
+            Assert.Matches(@"WalkingAnimalHead \S+#[2-5]", phone.Screen);
+            Heard(phone, OnLayer<WalkingAnimal>(phone).Where(a => a.ContainsPoint(p)).Select(a => a.TalkSound.Url).ToArray());
+
+            // Boxed animals come last, so a swipe right from the first brings the turtle.
+            phone.Swipe(p.X, p.Y, p.X + 400, p.Y);
+            phone.Step(6);
+            var turtle = OnLayer<WalkingAnimal>(phone).OfType<TurtleBox>().Single();
+            Assert.Contains("CCLabel \"20\"", phone.Screen);
+            Tap(phone, turtle.Box);
+            Heard(phone, "Sounds/nunu.wav");
+            Assert.Contains(LanguageTexts.BoxRemove, phone.Screen);
+
+            Tap(phone, OnLayer<Cloud>(phone).First(c => c.PositionWorldspace.X > 300 && c.PositionWorldspace.X < 1100), 2);
+            Assert.Null(turtle.Box);
+            Assert.DoesNotContain("turtleBox.png", phone.Screen);
+            Tap(phone, turtle.TalkBubble);
+            Heard(phone, "Sounds/Talks/turtlebox_english.wav");
+
+            phone.Step(49);
+            Assert.Same(turtle, OnLayer<WalkingAnimal>(phone).Single());
+            phone.Step(16);
+            Assert.DoesNotContain(turtle, OnLayer<WalkingAnimal>(phone));
+        }
+
+        [Fact]
+        public void TreeTapShowsTheBirdsAndSwipesTurnItThroughTheFruits()
+        {
+            var phone = new Phone().Play();
+            var tree = OnLayer<TreeWithFruits>(phone).Single();
+            Tap(phone, tree);
+            Assert.Equal(2, tree.Children.OfType<Bird>().Count());
+            Heard(phone, "Sounds/birdsLong.wav");
+
+            phone.Step(0.5f);
+            SwipeTree(phone, tree, 80);
+            Assert.Equal("plums", tree.CurrentFruit.Name);
+            SwipeTree(phone, tree, -80);
+            SwipeTree(phone, tree, -80);
+            Assert.Equal("pears", tree.CurrentFruit.Name);
+        }
+
+        [Fact]
+        public void BalloonBoxOfEarlyPlayersOpensBalloonsThatPopOrFlyAwayOnTap()
+        {
+            Assert.False(OnLayer<BaloonBox>(new Phone().Play()).Single().Visible);
+            var data = Phone.NewDataFolder();
+            Directory.CreateDirectory(Path.Combine(data, "shared_prefs"));
+            File.WriteAllText(Path.Combine(data, "shared_prefs", "ElvelinMyFarm.xml"),
+                "<map><string name=\"FirstRunDate\">2018-01-01T10:00:00Z</string></map>");
+            var phone = new Phone(data).Play();
+            Tap(phone, OnLayer<BaloonBox>(phone).Single());
+            Heard(phone, "Sounds/kidSmile01.wav");
+            var balloons = OnLayer<BaloonKid>(phone);
+            Assert.Equal(8, balloons.Count);
+
+            Tap(phone, balloons[0]);
+            Heard(phone, "Sounds/baloonKidPop02.wav", "Sounds/baloonKidPop03.wav");
+            Assert.True(balloons[0].Parent == null || balloons[0].FlyAction.Speed == 500);
+        }
+
+        [Fact]
+        public void BoxIsDismissedWhenPremiumWhenItsDaysRunOutOrOnceItsNameIsRemoved()
+        {
+            new Phone();
+            var box = new BoxEntity("Images/Fox/foxBox.png", new BoxRemoval("fox"), 3);
+            Assert.Equal(3, box.DaysLeft);
+            Assert.False(box.IsDismissed());
+            GlobalSettings.PremiumVersion = true;
+            Assert.True(box.IsDismissed());
+            GlobalSettings.PremiumVersion = false;
+
+            Assert.True(new BoxEntity("Images/Fox/foxBox.png", new BoxRemoval("fox"), 0).IsDismissed());
+            Assert.False(new BoxEntity("Images/Fox/foxBox.png", new BoxRemoval("fox"), 0, DateTime.Now.Date.AddDays(2)).IsDismissed());
+
+            // Every box of the name goes, also one whose twin took the event first.
+            var turtles = new[] { new TurtleBox(), new TurtleBox() };
+            EventAggregator.Instance.PublishEvent(new BoxRemoveReq("Turtle"));
+            Assert.All(turtles, t => Assert.Null(t.Box));
+            Assert.True(new TurtleBox().Box.IsDismissed());
+            Assert.False(box.IsDismissed());
+        }
+
+        [Fact]
+        public void EachBoxOpensOnItsTouchPatternAndAMissStartsOver()
+        {
+            var phone = new Phone().Play();
+            var removed = new Removals();
+            EventAggregator.Instance.SubscribeEvent(removed);
+            foreach (var name in new[] { "fox", "bear", "lion", "stork", "turtle", "unicorn", "pinguin", "fish" })
+                new BoxRemoval(name);
+            var sun = OnLayer<Sun>(phone).Single();
+            var tree = OnLayer<TreeWithFruits>(phone).Single();
+            var mole = new Mole { Position = new CCPoint(200, 40) };
+            var frog = new Frog { Position = new CCPoint(400, 40) };
+            EventAggregator.Instance.PublishEvent(new AddGameLayerChild(mole, LayerOrder.OnGrass4));
+            EventAggregator.Instance.PublishEvent(new AddGameLayerChild(frog, LayerOrder.OnGrass4));
+            var animal = phone.Find("WalkingAnimalBody");
+
+            Tap(phone, sun, 4);
+            phone.Tap(animal.X, animal.Y);
+            Tap(phone, sun, 4);
+            Assert.DoesNotContain("bear", removed.Names);
+            Tap(phone, sun);
+            Assert.Contains("bear", removed.Names);
+
+            Tap(phone, mole.Dirt, 3);
+            Tap(phone, frog, 3);
+            Tap(phone, OnLayer<Cloud>(phone).First(c => c.PositionWorldspace.X > 300 && c.PositionWorldspace.X < 1100), 2);
+            // The game's own turtle box listens as "Turtle".
+            Assert.Equal(new[] { "bear", "lion", "stork", "turtle" }, removed.Names.Where(n => n != "Turtle").Distinct());
+            Tap(phone, tree);
+            Assert.Contains("pinguin", removed.Names);
+
+            Assert.DoesNotContain("fish", removed.Names);
+            SwipeTree(phone, tree, 80);
+            Tap(phone, tree);
+            Assert.Contains("fish", removed.Names);
+
+            phone.Swipe(sun.StartPoint.X, sun.StartPoint.Y, sun.StartPoint.X, 200);
+            phone.Step(3);
+            Tap(phone, OnLayer<MoonWithOwl>(phone).Single().Owl, 5);
+            Assert.Contains("fox", removed.Names);
+            Tap(phone, OnLayer<Cloud>(phone).First(c => c.PositionWorldspace.X > 300 && c.PositionWorldspace.X < 1100));
+            Assert.Contains("unicorn", removed.Names);
+        }
+
+        [Fact]
+        public void WalkingAnimalsWrapAroundBothWays()
+        {
+            new Phone();
+            var builder = new WalkingAnimalsBuilder();
+            var service = new WalkingAnimalsService(EventAggregator.Instance, builder);
+            var first = service.GetNext().GetType();
+            Assert.Equal(builder.Get(builder.AnimalsCount - 1).Build().GetType(), service.GetPrev().GetType());
+            Assert.Equal(first, service.GetNext().GetType());
+        }
+    }
+}
