@@ -234,7 +234,7 @@ namespace CocosSharp
                 if (t.Removed || !IsRunning)
                     continue;
                 t.Elapsed += dt;
-                var wait = t.Fired ? t.Interval : t.Delay;
+                var wait = t.Fired || t.Delay == 0 ? t.Interval : t.Delay; // an interval timer first fires one interval in
                 if (wait > 0 && t.Elapsed < wait)
                     continue;
                 var passed = t.Elapsed;
@@ -274,7 +274,7 @@ namespace CocosSharp
             return state;
         }
 
-        // Completes when the action ends or is stopped.
+        // Completes when the action ends; as in the engine, a stopped action's task never completes.
         public Task<CCActionState> RunActionAsync(CCAction action)
         {
             var state = action.StartAction(this);
@@ -294,7 +294,7 @@ namespace CocosSharp
                 actions.Clear();
             }
             foreach (var s in states)
-                s.Finish();
+                s.Stopped = true;
         }
 
         #endregion

@@ -12,8 +12,8 @@ namespace Elvelin.MyFarm.Tests
     {
         readonly List<ShowFullScreenAd> _ads = new List<ShowFullScreenAd>();
         readonly List<long> _clicks = new List<long>();
-        public void OnEventHandler(ShowFullScreenAd e) => _ads.Add(e);
-        public void OnEventHandler(StatisticsGenerated e) => _clicks.Add(e.Statistics.ClickCounter);
+        void ISubscriber<ShowFullScreenAd>.OnEventHandler(ShowFullScreenAd e) => _ads.Add(e);
+        void ISubscriber<StatisticsGenerated>.OnEventHandler(StatisticsGenerated e) => _clicks.Add(e.Statistics.ClickCounter);
 
         class PauseWatch : ISubscriber<FullScreenAdOpened>
         {

@@ -25,13 +25,15 @@ namespace Elvelin.MyFarm.Tests
     public sealed class Phone
     {
         readonly StringWriter _log = new StringWriter();
+        readonly TextWriter _out;
         public readonly Instrumentation Device = new Instrumentation();
         public readonly MainActivity Activity;
         public int? ExitCode;
 
         public Phone(string dataFolder = null, bool premium = false, string culture = "en-US")
         {
-            Console.SetOut(TextWriter.Synchronized(_log));
+            _out = TextWriter.Synchronized(_log);
+            Console.SetOut(_out);
             CultureInfo.CurrentUICulture = new CultureInfo(culture);
             CCGameView.SteppedByCaller = true;
             StandIn.DataFolder = dataFolder ?? NewDataFolder();
@@ -55,7 +57,15 @@ namespace Elvelin.MyFarm.Tests
 
         public static string NewDataFolder() => Directory.CreateTempSubdirectory("myfarm").FullName;
 
-        public string Log => _log.ToString();
+        /// <summary>Read under the writer's lock, as sounds print from other threads.</summary>
+        public string Log
+        {
+            get
+            {
+                lock (_out)
+                    return _log.ToString();
+            }
+        }
 
         public GamePage Page => (GamePage)Xamarin.Forms.Application.Current.MainPage;
 

@@ -58,7 +58,7 @@ namespace Elvelin.MyFarm.Entities
 
         public override async void OnClick()
         {
-            if (_soundTask?.Status != TaskStatus.RanToCompletion)
+            if (_soundTask?.IsCompleted != false)
             {
                 // Open-beak frame stays on for as long as the sound plays.
                 Owl.SpriteFrame = new BaseEntity("Images/Owl/owlBlue2.png").SpriteFrame;

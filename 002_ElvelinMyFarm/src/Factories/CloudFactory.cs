@@ -107,6 +107,7 @@ namespace Elvelin.MyFarm.Factories
             // Removed from the list before disposal so the rainbow count never sees a disposed
             // cloud.
             Clouds.Remove(cloud);
+            cloud.RemoveFromParent();
             cloud.Dispose();
         }
 
