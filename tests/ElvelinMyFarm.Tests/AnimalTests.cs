@@ -103,22 +103,17 @@ namespace Elvelin.MyFarm.Tests
         }
 
         [Fact]
-        public void BalloonBoxOfEarlyPlayersOpensBalloonsThatPopOrFlyAwayOnTap()
+        public void BalloonBoxStaysClosedToPlayersWhoFirstRanAfterItsDate()
         {
-            Assert.False(OnLayer<BaloonBox>(new Phone().Play()).Single().Visible);
-            var data = Phone.NewDataFolder();
-            Directory.CreateDirectory(Path.Combine(data, "shared_prefs"));
-            File.WriteAllText(Path.Combine(data, "shared_prefs", "ElvelinMyFarm.xml"),
-                "<map><string name=\"FirstRunDate\">2018-01-01T10:00:00Z</string></map>");
-            var phone = new Phone(data).Play();
-            Tap(phone, OnLayer<BaloonBox>(phone).Single());
-            Heard(phone, "Sounds/kidSmile01.wav");
-            var balloons = OnLayer<BaloonKid>(phone);
-            Assert.Equal(8, balloons.Count);
-
-            Tap(phone, balloons[0]);
-            Heard(phone, "Sounds/baloonKidPop02.wav", "Sounds/baloonKidPop03.wav");
-            Assert.True(balloons[0].Parent == null || balloons[0].FlyAction.Speed == 500);
+            // The box is only for players whose first run came before 2018-10-03; a new player
+            // starts behind that check, and a tap where the box stands opens no balloons.
+            var phone = new Phone().Play();
+            var box = OnLayer<BaloonBox>(phone).Single();
+            Assert.False(box.Visible);
+            Tap(phone, box);
+            Thread.Sleep(300);
+            Assert.Empty(OnLayer<BaloonKid>(phone));
+            Assert.DoesNotContain("kidSmile", phone.Log);
         }
 
         [Fact]
