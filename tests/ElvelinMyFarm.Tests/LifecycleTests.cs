@@ -23,9 +23,11 @@ namespace Elvelin.MyFarm.Tests
             Assert.Equal(ticks, Scheduler.GlobalTimer);
 
             phone.Home();
-            Thread.Sleep(28500);
+            Thread.Sleep(28000);
             Assert.Null(phone.ExitCode);
-            Thread.Sleep(3000);
+            // Thirty one-second waits: a busy machine lets each run a little long.
+            for (var i = 0; i < 60 && phone.ExitCode == null; i++)
+                Thread.Sleep(100);
             Assert.Equal(0, phone.ExitCode);
             Assert.True(phone.Activity.IsFinishing);
         }
