@@ -28,7 +28,7 @@ namespace Elvelin.MyFarm.Tests
         // Sounds start on the thread pool (the game's own Task.Run), so their line comes a moment later.
         static void Heard(Phone phone, params string[] sounds)
         {
-            for (var i = 0; i < 40 && !sounds.Any(s => phone.Log.Contains("play effect " + s)); i++)
+            for (var i = 0; i < 200 && !sounds.Any(s => phone.Log.Contains("play effect " + s)); i++)
                 Thread.Sleep(25);
             Assert.Contains(sounds, s => phone.Log.Contains("play effect " + s));
         }

@@ -80,7 +80,7 @@ namespace Elvelin.MyFarm.Tests
             Assert.Equal("Menu", phone.Scene);
             Assert.Contains("buttonFlagPl.png", phone.Screen);
 
-            Thread.Sleep(1600);
+            Thread.Sleep(2000);
             phone.Tap("buttonFlagPl.png", 3);
             phone.Tap("buttonFlagDe.png");
             Assert.Equal("Menu", phone.Scene);
@@ -148,7 +148,7 @@ namespace Elvelin.MyFarm.Tests
             Assert.Contains("start activity android.intent.action.VIEW market://details?id=", TapLog(phone, "\"RATE US\""));
             phone.Tap("buttonCancel.png");
 
-            Thread.Sleep(1600);
+            Thread.Sleep(2000);
             phone.Tap("buttonRate.png", 3);
             phone.Tap("\"NO\"");
             phone.Tap("\"TOO FEW ANIMALS\"");

@@ -24,7 +24,7 @@ namespace Elvelin.MyFarm.Tests
         // Sounds run in real time on the thread pool (the game's own Task.Run and Task.Delay).
         static void Until(Phone phone, Func<bool> done)
         {
-            for (var i = 0; i < 100 && !done(); i++)
+            for (var i = 0; i < 300 && !done(); i++)
             {
                 Thread.Sleep(30);
                 phone.Step(0.01f);

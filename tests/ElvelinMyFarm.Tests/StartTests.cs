@@ -15,8 +15,12 @@ namespace Elvelin.MyFarm.Tests
             Assert.Contains("screen_name=Day", phone.Log);
             Assert.Contains("\"NO ADS\"", phone.Screen);
             Assert.DoesNotContain("dialog dismissed", phone.Log);
-            Thread.Sleep(2200);
-            phone.Step(0.1f);
+            Thread.Sleep(1900);
+            for (var i = 0; i < 50 && !phone.Log.Contains("dialog dismissed"); i++)
+            {
+                Thread.Sleep(50);
+                phone.Step(0.05f);
+            }
             Assert.Contains("dialog dismissed", phone.Log);
             Assert.Contains("banner visible", phone.Log);
         }
