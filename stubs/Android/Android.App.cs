@@ -117,7 +117,6 @@ namespace Android.App
         public void CallActivityOnResume(Activity activity) => activity.OnResume();
         public void CallActivityOnPause(Activity activity) => activity.OnPause();
         public void CallActivityOnStop(Activity activity) => activity.OnStop();
-        public void CallActivityOnDestroy(Activity activity) => activity.OnDestroy();
     }
 
     public class Dialog

@@ -89,7 +89,6 @@ namespace Android.Content
         ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutString(string key, string value);
         void Apply();
-        bool Commit();
     }
 
     /// <summary>A preferences file in Android's XML form (map of int, long and string entries).</summary>
@@ -125,9 +124,7 @@ namespace Android.Content
             public ISharedPreferencesEditor PutInt(string key, int value) { _changes[key] = value; return this; }
             public ISharedPreferencesEditor PutLong(string key, long value) { _changes[key] = value; return this; }
             public ISharedPreferencesEditor PutString(string key, string value) { _changes[key] = value; return this; }
-            public void Apply() => Commit();
-
-            public bool Commit()
+            public void Apply()
             {
                 foreach (var change in _changes)
                     _file._values[change.Key] = change.Value;
@@ -136,7 +133,6 @@ namespace Android.Content
                     ? new XElement("string", new XAttribute("name", v.Key), s)
                     : new XElement(v.Value is int ? "int" : "long", new XAttribute("name", v.Key), new XAttribute("value", v.Value))))
                     .Save(_file._path);
-                return true;
             }
         }
     }

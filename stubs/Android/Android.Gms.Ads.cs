@@ -25,7 +25,6 @@ namespace Android.Gms.Ads
 
     public class AdListener
     {
-        public virtual void OnAdLoaded() { }
         public virtual void OnAdOpened() { }
         public virtual void OnAdClosed() { }
     }
@@ -52,7 +51,6 @@ namespace Android.Gms.Ads
         {
             IsLoaded = true;
             StandIn.Print("[ads] interstitial loaded (blank ad)");
-            AdListener?.OnAdLoaded();
         }
 
         public void Show()

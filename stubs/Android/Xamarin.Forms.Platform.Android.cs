@@ -37,26 +37,7 @@ namespace Xamarin.Forms
 
             public void BeginInvokeOnMainThread(Action action) => StandIn.Post(action);
 
-            static readonly System.Collections.Generic.HashSet<Timer> Timers = new System.Collections.Generic.HashSet<Timer>();
-
-            public void StartTimer(TimeSpan interval, Func<bool> callback)
-            {
-                Timer timer = null;
-                timer = new Timer(_ => StandIn.Post(() =>
-                {
-                    lock (Timers)
-                        if (!Timers.Contains(timer))
-                            return;
-                    if (!callback())
-                        lock (Timers)
-                            if (Timers.Remove(timer))
-                                timer.Dispose();
-                }), null, Timeout.Infinite, Timeout.Infinite);
-                // Kept here so the timer is not collected while it runs.
-                lock (Timers)
-                    Timers.Add(timer);
-                timer.Change(interval, interval);
-            }
+            public void StartTimer(TimeSpan interval, Func<bool> callback) => throw new NotSupportedException();
 
             public void OpenUriAction(Uri uri) => StandIn.Print("[android] open " + uri);
 

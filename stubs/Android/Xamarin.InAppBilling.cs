@@ -52,13 +52,11 @@ namespace Xamarin.InAppBilling
         }
 
         public event Action OnConnected;
-        public bool Connected { get; private set; }
         public BillingHandler BillingHandler { get; private set; }
 
         public void Connect()
         {
             BillingHandler = new BillingHandler(_activity);
-            Connected = true;
             StandIn.Print("[billing] connected");
             OnConnected?.Invoke();
         }
@@ -76,7 +74,6 @@ namespace Xamarin.InAppBilling
         }
 
         public event Action<Purchase> OnProductPurchased;
-        public event Action OnUserCanceled;
 
         public IList<Purchase> GetPurchases(string itemType)
         {
@@ -106,7 +103,6 @@ namespace Xamarin.InAppBilling
             else
             {
                 StandIn.Print("[billing] purchase cancelled");
-                OnUserCanceled?.Invoke();
             }
         }
     }

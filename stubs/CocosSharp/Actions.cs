@@ -34,7 +34,7 @@ namespace CocosSharp
         {
         }
 
-        // Ends the state (done or stopped) and completes RunActionAsync.
+        // Ends the state once its action is done and completes RunActionAsync.
         internal void Finish()
         {
             Stopped = true;

@@ -136,8 +136,6 @@ namespace CocosSharp
     {
         public float A, B, C, D, Tx, Ty;
 
-        public static readonly CCAffine Identity = new CCAffine { A = 1, D = 1 };
-
         public CCPoint Apply(CCPoint p) => new CCPoint(A * p.X + C * p.Y + Tx, B * p.X + D * p.Y + Ty);
 
         public CCRect Apply(CCRect r)

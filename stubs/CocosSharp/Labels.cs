@@ -18,7 +18,6 @@ namespace CocosSharp
         public CCLabel(string str, string fntFile, float size, CCLabelFormat labelFormat)
         {
             Text = str;
-            FontName = fntFile;
             SystemFontSize = size;
             AnchorPoint = CCPoint.AnchorMiddle;
             // A rough size from the text, as no font is measured.
@@ -26,7 +25,6 @@ namespace CocosSharp
         }
 
         public string Text { get; set; }
-        public string FontName { get; }
         public float SystemFontSize { get; set; }
         public CCTextAlignment HorizontalAlignment { get; set; }
     }

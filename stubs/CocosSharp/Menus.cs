@@ -135,8 +135,6 @@ namespace CocosSharp
                 AddChild(item);
         }
 
-        public bool Enabled { get; set; } = true;
-
         public void AlignItemsVertically(float padding)
         {
             var items = Children.OfType<CCMenuItem>().ToList();
@@ -166,7 +164,7 @@ namespace CocosSharp
         // The enabled, visible item under the point, if this menu and its parents are visible.
         internal CCMenuItem ItemAt(CCPoint point)
         {
-            if (!Enabled || !IsRunning)
+            if (!IsRunning)
                 return null;
             for (CCNode n = this; n != null; n = n.Parent)
                 if (!n.Visible)

@@ -94,8 +94,6 @@ namespace CocosSharp
 
         public CCPoint PositionWorldspace => Parent == null ? Position : Parent.ConvertToWorldspace(Position);
 
-        public CCRect BoundingBox => NodeToParent.Apply(new CCRect(0, 0, ContentSize.Width, ContentSize.Height));
-
         public CCRect BoundingBoxTransformedToWorld => NodeToWorld.Apply(new CCRect(0, 0, ContentSize.Width, ContentSize.Height));
 
         public CCRect VisibleBoundsWorldspace
