@@ -17,14 +17,6 @@ namespace Elvelin.MyFarm.Tests
 {
     public class AnimalTests
     {
-        static List<T> OnLayer<T>(Phone phone) => phone.View.Director.RunningScene.Children[0].Children.OfType<T>().ToList();
-
-        static void Tap(Phone phone, CCNode node, int times = 1)
-        {
-            for (var i = 0; i < times; i++)
-                phone.Tap(node.BoundingBoxTransformedToWorld.MidX, node.BoundingBoxTransformedToWorld.MidY);
-        }
-
         // Sounds start on the thread pool (the game's own Task.Run), so their line comes a moment later.
         static void Heard(Phone phone, params string[] sounds)
         {
@@ -55,42 +47,40 @@ namespace Elvelin.MyFarm.Tests
         [Fact]
         public void AnimalTalksSwipeBringsTheBoxedTurtleItsCloudTapsOpenItAndIdleChangesTheAnimal()
         {
-            // Removals last for the process; an earlier test's must not open this start's boxes.
-            BoxEntity.RemovedTemporary.Clear();
             var phone = new Phone().Play();
             var p = phone.Find("WalkingAnimalBody");
             phone.Tap(p.X, p.Y);
             phone.Step(0.1f);
             Assert.Matches(@"WalkingAnimalHead \S+#[2-5]", phone.Screen);
-            Heard(phone, OnLayer<WalkingAnimal>(phone).Where(a => a.ContainsPoint(p)).Select(a => a.TalkSound.Url).ToArray());
+            Heard(phone, phone.OnLayer<WalkingAnimal>().Where(a => a.ContainsPoint(p)).Select(a => a.TalkSound.Url).ToArray());
 
             // Boxed animals come last, so a swipe right from the first brings the turtle.
             phone.Swipe(p.X, p.Y, p.X + 400, p.Y);
             phone.Step(6);
-            var turtle = OnLayer<WalkingAnimal>(phone).OfType<TurtleBox>().Single();
+            var turtle = phone.OnLayer<WalkingAnimal>().OfType<TurtleBox>().Single();
             Assert.Contains("CCLabel \"20\"", phone.Screen);
-            Tap(phone, turtle.Box);
+            phone.Tap(turtle.Box);
             Heard(phone, "Sounds/nunu.wav");
             Assert.Contains(LanguageTexts.BoxRemove, phone.Screen);
 
-            Tap(phone, OnLayer<Cloud>(phone).First(c => c.PositionWorldspace.X > 300 && c.PositionWorldspace.X < 1100), 2);
+            phone.Tap(phone.OnLayer<Cloud>().First(c => c.PositionWorldspace.X > 300 && c.PositionWorldspace.X < 1100), 2);
             Assert.Null(turtle.Box);
             Assert.DoesNotContain("turtleBox.png", phone.Screen);
-            Tap(phone, turtle.TalkBubble);
+            phone.Tap(turtle.TalkBubble);
             Heard(phone, "Sounds/Talks/turtlebox_english.wav");
 
             phone.Step(49);
-            Assert.Same(turtle, OnLayer<WalkingAnimal>(phone).Single());
+            Assert.Same(turtle, phone.OnLayer<WalkingAnimal>().Single());
             phone.Step(16);
-            Assert.DoesNotContain(turtle, OnLayer<WalkingAnimal>(phone));
+            Assert.DoesNotContain(turtle, phone.OnLayer<WalkingAnimal>());
         }
 
         [Fact]
         public void TreeTapShowsTheBirdsAndSwipesTurnItThroughTheFruits()
         {
             var phone = new Phone().Play();
-            var tree = OnLayer<TreeWithFruits>(phone).Single();
-            Tap(phone, tree);
+            var tree = phone.OnLayer<TreeWithFruits>().Single();
+            phone.Tap(tree);
             Assert.Equal(2, tree.Children.OfType<Bird>().Count());
             Heard(phone, "Sounds/birdsLong.wav");
 
@@ -108,11 +98,11 @@ namespace Elvelin.MyFarm.Tests
             // The box is only for players whose first run came before 2018-10-03; a new player
             // starts behind that check, and a tap where the box stands opens no balloons.
             var phone = new Phone().Play();
-            var box = OnLayer<BaloonBox>(phone).Single();
+            var box = phone.OnLayer<BaloonBox>().Single();
             Assert.False(box.Visible);
-            Tap(phone, box);
+            phone.Tap(box);
             Thread.Sleep(300);
-            Assert.Empty(OnLayer<BaloonKid>(phone));
+            Assert.Empty(phone.OnLayer<BaloonKid>());
             Assert.DoesNotContain("kidSmile", phone.Log);
         }
 
@@ -146,39 +136,39 @@ namespace Elvelin.MyFarm.Tests
             EventAggregator.Instance.SubscribeEvent(removed);
             foreach (var name in new[] { "fox", "bear", "lion", "stork", "turtle", "unicorn", "pinguin", "fish" })
                 new BoxRemoval(name);
-            var sun = OnLayer<Sun>(phone).Single();
-            var tree = OnLayer<TreeWithFruits>(phone).Single();
+            var sun = phone.OnLayer<Sun>().Single();
+            var tree = phone.OnLayer<TreeWithFruits>().Single();
             var mole = new Mole { Position = new CCPoint(200, 40) };
             var frog = new Frog { Position = new CCPoint(400, 40) };
             EventAggregator.Instance.PublishEvent(new AddGameLayerChild(mole, LayerOrder.OnGrass4));
             EventAggregator.Instance.PublishEvent(new AddGameLayerChild(frog, LayerOrder.OnGrass4));
             var animal = phone.Find("WalkingAnimalBody");
 
-            Tap(phone, sun, 4);
+            phone.Tap(sun, 4);
             phone.Tap(animal.X, animal.Y);
-            Tap(phone, sun, 4);
+            phone.Tap(sun, 4);
             Assert.DoesNotContain("bear", removed.Names);
-            Tap(phone, sun);
+            phone.Tap(sun);
             Assert.Contains("bear", removed.Names);
 
-            Tap(phone, mole.Dirt, 3);
-            Tap(phone, frog, 3);
-            Tap(phone, OnLayer<Cloud>(phone).First(c => c.PositionWorldspace.X > 300 && c.PositionWorldspace.X < 1100), 2);
+            phone.Tap(mole.Dirt, 3);
+            phone.Tap(frog, 3);
+            phone.Tap(phone.OnLayer<Cloud>().First(c => c.PositionWorldspace.X > 300 && c.PositionWorldspace.X < 1100), 2);
             // The game's own turtle box listens as "Turtle".
             Assert.Equal(new[] { "bear", "lion", "stork", "turtle" }, removed.Names.Where(n => n != "Turtle").Distinct());
-            Tap(phone, tree);
+            phone.Tap(tree);
             Assert.Contains("pinguin", removed.Names);
 
             Assert.DoesNotContain("fish", removed.Names);
             SwipeTree(phone, tree, 80);
-            Tap(phone, tree);
+            phone.Tap(tree);
             Assert.Contains("fish", removed.Names);
 
             phone.Swipe(sun.StartPoint.X, sun.StartPoint.Y, sun.StartPoint.X, 200);
             phone.Step(3);
-            Tap(phone, OnLayer<MoonWithOwl>(phone).Single().Owl, 5);
+            phone.Tap(phone.OnLayer<MoonWithOwl>().Single().Owl, 5);
             Assert.Contains("fox", removed.Names);
-            Tap(phone, OnLayer<Cloud>(phone).First(c => c.PositionWorldspace.X > 300 && c.PositionWorldspace.X < 1100));
+            phone.Tap(phone.OnLayer<Cloud>().First(c => c.PositionWorldspace.X > 300 && c.PositionWorldspace.X < 1100));
             Assert.Contains("unicorn", removed.Names);
         }
 

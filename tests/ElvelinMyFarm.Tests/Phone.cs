@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Android;
 using Android.App;
 using CocosSharp;
@@ -112,6 +114,26 @@ namespace Elvelin.MyFarm.Tests
             var point = Find(text);
             for (var i = 0; i < times; i++)
                 Tap(point.X, point.Y);
+        }
+
+        /// <summary>The game layer's children of the given kind.</summary>
+        public List<T> OnLayer<T>() => View.Director.RunningScene.Children[0].Children.OfType<T>().ToList();
+
+        /// <summary>Taps the centre of the node's box, a little higher by dy.</summary>
+        public void Tap(CCNode node, int times = 1, float dy = 0)
+        {
+            for (var i = 0; i < times; i++)
+                Tap(node.BoundingBoxTransformedToWorld.MidX, node.BoundingBoxTransformedToWorld.MidY + dy);
+        }
+
+        /// <summary>Waits for what runs in real time (the game's sounds and Task.Delay), stepping the view meanwhile.</summary>
+        public void Until(Func<bool> done)
+        {
+            for (var i = 0; i < 300 && !done(); i++)
+            {
+                Thread.Sleep(30);
+                Step(0.01f);
+            }
         }
 
         public void Back()

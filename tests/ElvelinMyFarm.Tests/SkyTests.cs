@@ -15,25 +15,11 @@ namespace Elvelin.MyFarm.Tests
 {
     public class SkyTests
     {
-        static List<T> OnLayer<T>(Phone phone) => phone.View.Director.RunningScene.Children[0].Children.OfType<T>().ToList();
-
-        static void Tap(Phone phone, CCNode node, float dy = 0) => phone.Tap(node.BoundingBoxTransformedToWorld.MidX, node.BoundingBoxTransformedToWorld.MidY + dy);
-
         static int Plays(Phone phone, string sound) => Regex.Matches(phone.Log, "play effect " + Regex.Escape(sound)).Count;
-
-        // Sounds run in real time on the thread pool (the game's own Task.Run and Task.Delay).
-        static void Until(Phone phone, Func<bool> done)
-        {
-            for (var i = 0; i < 300 && !done(); i++)
-            {
-                Thread.Sleep(30);
-                phone.Step(0.01f);
-            }
-        }
 
         static void Heard(Phone phone, string sound, int times = 1)
         {
-            Until(phone, () => Plays(phone, sound) >= times);
+            phone.Until(() => Plays(phone, sound) >= times);
             Assert.Equal(times, Plays(phone, sound));
         }
 
@@ -41,26 +27,26 @@ namespace Elvelin.MyFarm.Tests
         public void BigCloudRainsSmallCloudWhistlesAndCloudsThatLeaveAreReplaced()
         {
             var phone = new Phone().Play();
-            var clouds = OnLayer<Cloud>(phone);
+            var clouds = phone.OnLayer<Cloud>();
             Assert.Equal(4, clouds.Count);
 
-            Tap(phone, clouds.First(c => c.ScaleCustom > 0.9));
+            phone.Tap(clouds.First(c => c.ScaleCustom > 0.9));
             Heard(phone, "Sounds/rain01.wav");
-            Tap(phone, clouds.First(c => c.ScaleCustom < 0.9));
+            phone.Tap(clouds.First(c => c.ScaleCustom < 0.9));
             Heard(phone, "Sounds/wind01.wav");
 
             phone.Step(90);
-            Assert.Equal(4, OnLayer<Cloud>(phone).Count);
-            Assert.True(OnLayer<Cloud>(phone).Except(clouds).Count() >= 2);
+            Assert.Equal(4, phone.OnLayer<Cloud>().Count);
+            Assert.True(phone.OnLayer<Cloud>().Except(clouds).Count() >= 2);
         }
 
         [Fact]
         public void SunLaughsMoonsOwlHootsAndSwipingDownOnEitherSwitchesDayAndNight()
         {
             var phone = new Phone().Play();
-            var sun = OnLayer<Sun>(phone).Single();
-            var moon = OnLayer<MoonWithOwl>(phone).Single();
-            Tap(phone, sun);
+            var sun = phone.OnLayer<Sun>().Single();
+            var moon = phone.OnLayer<MoonWithOwl>().Single();
+            phone.Tap(sun);
             Heard(phone, "Sounds/laugh02.wav");
 
             phone.Swipe(sun.StartPoint.X, sun.StartPoint.Y, sun.StartPoint.X, 200);
@@ -70,12 +56,12 @@ namespace Elvelin.MyFarm.Tests
             Assert.True(sun.PositionWorldspace.Y < 0);
             Assert.Equal(moon.StartPoint, moon.Position);
             phone.Tap(900, 400);
-            Assert.Equal(DayTime.Night, OnLayer<IDynamicObject>(phone).Single().DayTimeAllowed);
+            Assert.Equal(DayTime.Night, phone.OnLayer<IDynamicObject>().Single().DayTimeAllowed);
 
-            Tap(phone, moon.Owl);
+            phone.Tap(moon.Owl);
             Heard(phone, "Sounds/owl01.wav");
-            Until(phone, () => moon.Owl.SpriteFrame.TextureFilename.EndsWith("owlBlue1.png"));
-            Tap(phone, moon.Owl);
+            phone.Until(() => moon.Owl.SpriteFrame.TextureFilename.EndsWith("owlBlue1.png"));
+            phone.Tap(moon.Owl);
             Heard(phone, "Sounds/owl01.wav", 2);
 
             phone.Swipe(moon.StartPoint.X, moon.StartPoint.Y, moon.StartPoint.X, 200);
@@ -90,26 +76,26 @@ namespace Elvelin.MyFarm.Tests
         {
             var phone = new Phone().Play();
             phone.Tap(900, 400);
-            var flying = (BaseEntity)OnLayer<IDynamicObject>(phone).Single();
+            var flying = (BaseEntity)phone.OnLayer<IDynamicObject>().Single();
             Heard(phone, flying.Sound.Url);
-            Tap(phone, flying);
+            phone.Tap(flying);
             Heard(phone, flying.Sound.Url, 2);
 
             var sounds = Plays(phone, "");
             phone.Tap(400, 60);
-            var land = (BaseEntity)OnLayer<IDynamicLandObject>(phone).Single();
+            var land = (BaseEntity)phone.OnLayer<IDynamicLandObject>().Single();
             Assert.True(land.PositionWorldspace.Y < GlobalSettings.Instance.GrassMaxY);
-            Until(phone, () => Plays(phone, "") > sounds && !land.Sound.IsPlaying); // its greeting
+            phone.Until(() => Plays(phone, "") > sounds && !land.Sound.IsPlaying); // its greeting
             sounds = Plays(phone, "");
-            Tap(phone, land);
+            phone.Tap(land);
             Func<bool> answered = () => land is Mushroom ? land.Parent == null : Plays(phone, "") > sounds && land.Parent != null;
-            Until(phone, answered);
+            phone.Until(answered);
             Assert.True(answered());
 
-            var others = OnLayer<IDynamicObject>(phone).Count;
+            var others = phone.OnLayer<IDynamicObject>().Count;
             phone.Swipe(500, 400, 800, 450);
-            Assert.NotEmpty(OnLayer<Bubble>(phone));
-            Assert.Equal(others, OnLayer<IDynamicObject>(phone).Count(o => !(o is Bubble))); // the drag's end is no tap
+            Assert.NotEmpty(phone.OnLayer<Bubble>());
+            Assert.Equal(others, phone.OnLayer<IDynamicObject>().Count(o => !(o is Bubble))); // the drag's end is no tap
         }
 
         [Fact]
@@ -133,8 +119,8 @@ namespace Elvelin.MyFarm.Tests
         public void TapGoesToTheFrontCloudOverTheSunToTheSunUnderABackCloudAndToTheAnimalBeforeTheSky()
         {
             var phone = new Phone().Play();
-            var sun = OnLayer<Sun>(phone).Single().Position;
-            var clouds = OnLayer<Cloud>(phone);
+            var sun = phone.OnLayer<Sun>().Single().Position;
+            var clouds = phone.OnLayer<Cloud>();
             void CoverSun(Cloud cloud) => cloud.Position = sun + new CCPoint(cloud.ScaledContentSize.Width / 2, 20);
 
             var back = clouds.First(c => c.ZOrder == (int)LayerOrder.RainbowAndStars);
@@ -152,8 +138,8 @@ namespace Elvelin.MyFarm.Tests
             var sounds = Plays(phone, "");
             phone.Tap(head.X, head.Y + 40);
             Assert.True(head.Y + 40 > GlobalSettings.Instance.GrassMaxY);
-            Assert.Empty(OnLayer<IDynamicObject>(phone));
-            Until(phone, () => Plays(phone, "") > sounds);
+            Assert.Empty(phone.OnLayer<IDynamicObject>());
+            phone.Until(() => Plays(phone, "") > sounds);
             Assert.True(Plays(phone, "") > sounds);
         }
 
@@ -162,12 +148,12 @@ namespace Elvelin.MyFarm.Tests
         {
             var phone = new Phone().Play();
             phone.Step(39);
-            Assert.Empty(OnLayer<IDynamicObject>(phone));
+            Assert.Empty(phone.OnLayer<IDynamicObject>());
             phone.Step(3);
-            var vehicle = (BaseEntity)OnLayer<IDynamicObject>(phone).Single();
+            var vehicle = (BaseEntity)phone.OnLayer<IDynamicObject>().Single();
             Assert.Contains(vehicle.GetType().Name, "Aeroplane Tractor Train PoliceCar");
             Heard(phone, vehicle.Sound.Url);
-            Tap(phone, vehicle, 30);
+            phone.Tap(vehicle, dy: 30);
             Heard(phone, vehicle.Sound.Url, 2);
         }
     }
