@@ -31,6 +31,7 @@ namespace Elvelin.MyFarm
         EventAggregator _eventAggregator;
         GameLayer _gameLayer;
         CCGameView _nativeGameView;
+        Scheduler _scheduler;
 
         /// <summary>
         /// Width and Height must be set before the view is created, because LoadGame builds the
@@ -135,6 +136,7 @@ namespace Elvelin.MyFarm
                 _nativeGameView.RunWithScene(MenuScene);
                 languageService.Initialize();
                 CreateGameScene(_nativeGameView, container);
+                _scheduler = container.Resolve<Scheduler>();
             }
 
         }
@@ -189,8 +191,14 @@ namespace Elvelin.MyFarm
             Resume();
         }
 
+        /// <summary>
+        /// Undoes the stop request: the background music plays again at the volume the settings
+        /// left, and the scheduler ticks again.
+        /// </summary>
         public void OnEventHandler(GameResumed e)
         {
+            CCAudioEngine.SharedEngine.PlayBackgroundMusic(@"Sounds/backgroundLong.wav", true);
+            _scheduler.Resume();
         }
     }
 }

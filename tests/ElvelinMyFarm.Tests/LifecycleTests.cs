@@ -7,7 +7,7 @@ namespace Elvelin.MyFarm.Tests
     public class LifecycleTests
     {
         [Fact]
-        public void HomeStopsMusicAndSchedulerPausesTheViewAndExitsAfterThirtySecondsUnlessReturned()
+        public void HomeStopsMusicAndSchedulerReturnStartsThemAgainAndStayingAwayThirtySecondsExits()
         {
             var phone = new Phone().Play();
             phone.Home();
@@ -15,12 +15,15 @@ namespace Elvelin.MyFarm.Tests
             Assert.True(phone.View.Paused);
 
             Thread.Sleep(1500);
+            var mark = phone.Log.Length;
             phone.Return();
             Thread.Sleep(1500);
             Assert.False(phone.View.Paused);
+            phone.Until(() => phone.Log.Substring(mark).Contains("play music Sounds/backgroundLong.wav loop"));
+            Assert.Contains("play music Sounds/backgroundLong.wav loop", phone.Log.Substring(mark));
             var ticks = Scheduler.GlobalTimer;
             phone.Step(25);
-            Assert.Equal(ticks, Scheduler.GlobalTimer);
+            Assert.Equal(ticks + 2, Scheduler.GlobalTimer);
 
             phone.Home();
             Thread.Sleep(28000);

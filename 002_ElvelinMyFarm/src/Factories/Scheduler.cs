@@ -53,5 +53,13 @@ namespace Elvelin.MyFarm.Factories
         {
             UnscheduleAll();
         }
+
+        /// <summary>
+        /// Starts the ticks again after a stop request.
+        /// </summary>
+        public void Resume()
+        {
+            Schedule(OnTick, 10);
+        }
     }
 }
