@@ -552,11 +552,11 @@ namespace Elvelin.MyFarm
 
         private void RefreshSettings()
         {
-            if (!_globalSettings.MusicOn)
+            if (!_globalSettings.MusicOn || !_globalSettings.SoundOn)
             {
                 
                 // Music volume is set to 0 rather than stopped, so the loop keeps its position.
-                // Effects stay at full volume.
+                // With sound off the effects are silenced too.
                 CCAudioEngine.SharedEngine.BackgroundMusicVolume = 0f;
                 _buttonMusicItem.NormalImage = new CCSprite("Images/System/buttonMusicOff.png");
             }
@@ -566,7 +566,7 @@ namespace Elvelin.MyFarm
                 _buttonMusicItem.NormalImage = new CCSprite("Images/System/buttonMusicOn.png");
             }
 
-            CCAudioEngine.SharedEngine.EffectsVolume = 1f;
+            CCAudioEngine.SharedEngine.EffectsVolume = _globalSettings.SoundOn ? 1f : 0f;
 
             if (GlobalSettings.PremiumVersion)
             {

@@ -54,13 +54,19 @@ namespace Elvelin.MyFarm.Tests
             Assert.Contains("music volume 0" + System.Environment.NewLine, TapLog(phone, "buttonMusicOn.png"));
             Assert.Contains("buttonMusicOff.png", phone.Screen);
             Assert.Contains("\"Music off\"", phone.Screen);
-            phone.Tap("buttonSoundOn.png");
+            Assert.Contains("effects volume 0" + System.Environment.NewLine, TapLog(phone, "buttonSoundOn.png"));
             Assert.Contains("\"Sound off\"", phone.Screen);
             phone.Tap("buttonMusicOff.png");
             Assert.Contains("\"Sound off\"", phone.Screen);
-            phone.Tap("buttonSoundOn.png");
+            var soundOn = TapLog(phone, "buttonSoundOn.png");
+            Assert.Contains("effects volume 1", soundOn);
+            Assert.Contains("music volume 0" + System.Environment.NewLine, soundOn);
             Assert.Contains("music volume 0.5", TapLog(phone, "buttonMusicOff.png"));
             Assert.Contains("\"Music on\"", phone.Screen);
+            var soundOff = TapLog(phone, "buttonSoundOn.png");
+            Assert.Contains("effects volume 0" + System.Environment.NewLine, soundOff);
+            Assert.Contains("music volume 0" + System.Environment.NewLine, soundOff);
+            Assert.Contains("music volume 0.5", TapLog(phone, "buttonSoundOn.png"));
 
             phone.Tap("cowFront.plist");
             Assert.Equal("Game", phone.Scene);
