@@ -119,15 +119,16 @@ namespace Elvelin.MyFarm.Droid
             base.OnStop();
             _cts = new CancellationTokenSource();
             _token = _cts.Token;
-            // Exit countdown: 30 one-second waits, with the token checked after each. Coming back
-            // within, say, 12 s cancels it; staying away 30 s ends the process. The token passed
-            // to Task.Run only stops a run that has not started yet.
+            var token = _token;
+            // Exit countdown: 30 one-second waits, with this stop's token checked after each.
+            // Coming back within, say, 12 s cancels it; staying away 30 s ends the process. The
+            // token passed to Task.Run only stops a run that has not started yet.
             _stopTask = Task.Run(async () =>
             {
                 for (var i = 0; i < 30; i++)
                 {
                     await Task.Delay(1000);
-                    if (_token.IsCancellationRequested)
+                    if (token.IsCancellationRequested)
                         return;
                 }
                 Exit();

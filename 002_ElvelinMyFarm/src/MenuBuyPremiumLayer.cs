@@ -30,6 +30,7 @@ namespace Elvelin.MyFarm
             _eventAggregator = eventAggregator;
             _globalSettings = GlobalSettings.Instance;
             // The subscription starts in the constructor, so events can arrive from that point on.
+            // It ends when the screen is left, as each visit builds a new layer.
             _eventAggregator.SubscribeEvent(this);
 
             Opacity = 255;
@@ -201,6 +202,12 @@ namespace Elvelin.MyFarm
             AddScennery();
             AddCancelButton();
             base.AddedToScene();
+        }
+
+        public override void OnExit()
+        {
+            _eventAggregator.UnsubscribeEvent(this);
+            base.OnExit();
         }
 
         /// <summary>

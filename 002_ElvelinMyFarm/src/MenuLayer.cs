@@ -461,9 +461,10 @@ namespace Elvelin.MyFarm
 
         public void OnEventHandler(LanguageChanged e)
         {
-            // The label goes back to its base X first, so repeated language changes never stack
-            // the German and later shifts.
+            // The label goes back to its base X and the buy-premium text to its base font size
+            // first, so repeated language changes never stack the German and later changes.
             _labelMoreGames.PositionX = _labelMoreGamesStandardPosition;
+            _labelBuyPremium.SystemFontSize = 28;
             if (GlobalSettings.CurrentLanguage == Enums.Language.Polish)
             {
                 _buttonFlagItem.NormalImage = new CCSprite("Images/System/buttonFlagPl.png");
@@ -576,14 +577,11 @@ namespace Elvelin.MyFarm
                 _labelBuyPremium.Opacity = 0;
 
                 // With premium owned the buy button is hidden, so the right menu moves up by 0.6
-                // of its width instead of the 0.5 used at build time. The rate label is placed
-                // from the old back position, then the back is moved, so the label ends up on its
-                // pre-move spot.
+                // of its width instead of the 0.5 used at build time. The rate back is moved first,
+                // then the label is placed from it, so the label follows the moved rate button.
                 _buttonsMenuRight.PositionY = _buttonMoreGames.Parent.ConvertToWorldspace(_buttonMoreGames.Position).Y + _buttonsMenuRight.ContentSize.Width * 0.6f;
-                // This reads _buttonRateUsBack before the next line moves it, so swapping the two
-                // lines changes where the label lands.
-                _labelRateUs.PositionY = _buttonRateUsBack.Position.Y - _buttonRateUsBack.ContentSize.Height * 0.3f;
                 _buttonRateUsBack.PositionY = _buttonRateUs.Parent.ConvertToWorldspace(_buttonRateUs.Position).Y + _buttonRateUsBack.ContentSize.Height * 0.3f;
+                _labelRateUs.PositionY = _buttonRateUsBack.Position.Y - _buttonRateUsBack.ContentSize.Height * 0.3f;
             }
         }
 

@@ -202,7 +202,6 @@ namespace Elvelin.MyFarm
 
             _sceneNo2.AddChild(helpUsText, 0);
             _sceneNo2.AddChild(ratInGoogleTxt, 0);
-            _sceneNo2.AddChild(helpUsText, 0);
 
             AddChild(_sceneNo2, 0);
 

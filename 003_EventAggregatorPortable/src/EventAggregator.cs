@@ -44,6 +44,17 @@ namespace EventAggregatorPortable
             }
         }
 
+        public void UnsubscribeEvent(object subscriber)
+        {
+            lock (_subscribers)
+            {
+                foreach (var list in _subscribers.Values)
+                {
+                    list.Remove(subscriber);
+                }
+            }
+        }
+
         public void PublishEvent<TEvent>(TEvent eventToPublish)
         {
             List<object> subscribers;

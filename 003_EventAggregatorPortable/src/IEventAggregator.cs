@@ -7,6 +7,8 @@ namespace EventAggregatorPortable
     {
         void SubscribeEvent(object subscriber);
 
+        void UnsubscribeEvent(object subscriber);
+
         void PublishEvent<TEvent>(TEvent eventToPublish);
     }
 

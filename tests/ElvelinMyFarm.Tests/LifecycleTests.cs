@@ -25,6 +25,11 @@ namespace Elvelin.MyFarm.Tests
             phone.Step(25);
             Assert.Equal(ticks + 2, Scheduler.GlobalTimer);
 
+            // A return and a new stop between two of the first countdown's checks: the first
+            // countdown ends, the new one counts from the new stop.
+            phone.Home();
+            Thread.Sleep(5500);
+            phone.Return();
             phone.Home();
             Thread.Sleep(28000);
             Assert.Null(phone.ExitCode);

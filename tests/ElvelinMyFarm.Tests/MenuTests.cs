@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using CocosSharp;
 using Elvelin.MyFarm.Entities;
@@ -108,6 +109,8 @@ namespace Elvelin.MyFarm.Tests
             new Phone(data);
             var phone = new Phone(data);
             phone.Tap("buttonBuy.png");
+            phone.Tap("buttonCancel.png");
+            phone.Tap("buttonBuy.png");
             Assert.Equal("Menu-BuyPremium", phone.Scene);
             Assert.Contains("event BuyPremiumShow", phone.Log);
             Assert.Contains("[billing] owned products: none", TapLog(phone, "\"Restore purchase\""));
@@ -121,6 +124,8 @@ namespace Elvelin.MyFarm.Tests
             Thread.Sleep(2200);
             phone.Step(0.1f);
             Assert.Equal("Menu", phone.Scene);
+            // Only the open buy screen closes; the one left before does not answer.
+            Assert.Single(Regex.Matches(phone.Log.Substring(mark), "buttonMenu.wav"));
             Assert.DoesNotContain("banner visible", phone.Log.Substring(mark));
             Assert.DoesNotContain("buttonBuy.png", phone.Screen);
             Assert.True(new BoxEntity("Images/Fox/foxBox.png", new BoxRemoval("fox"), 1).IsDismissed());

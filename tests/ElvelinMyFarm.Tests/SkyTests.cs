@@ -32,8 +32,11 @@ namespace Elvelin.MyFarm.Tests
 
             phone.Tap(clouds.First(c => c.ScaleCustom > 0.9));
             Heard(phone, "Sounds/rain01.wav");
-            phone.Tap(clouds.First(c => c.ScaleCustom < 0.9));
+            // A second tap while the cloud still whistles is not played over it.
+            phone.Tap(clouds.First(c => c.ScaleCustom < 0.9), 2);
             Heard(phone, "Sounds/wind01.wav");
+            Thread.Sleep(300);
+            Assert.Equal(1, Plays(phone, "Sounds/wind01.wav"));
 
             phone.Step(90);
             Assert.Equal(4, phone.OnLayer<Cloud>().Count);
@@ -78,6 +81,7 @@ namespace Elvelin.MyFarm.Tests
             phone.Tap(900, 400);
             var flying = (BaseEntity)phone.OnLayer<IDynamicObject>().Single();
             Heard(phone, flying.Sound.Url);
+            phone.Until(() => !flying.Sound.IsPlaying);
             phone.Tap(flying);
             Heard(phone, flying.Sound.Url, 2);
 
@@ -153,6 +157,8 @@ namespace Elvelin.MyFarm.Tests
             var vehicle = (BaseEntity)phone.OnLayer<IDynamicObject>().Single();
             Assert.Contains(vehicle.GetType().Name, "Aeroplane Tractor Train PoliceCar");
             Heard(phone, vehicle.Sound.Url);
+            // A tap is heard once the drive's own sound has ended.
+            phone.Until(() => !vehicle.Sound.IsPlaying);
             phone.Tap(vehicle, dy: 30);
             Heard(phone, vehicle.Sound.Url, 2);
         }

@@ -21,6 +21,9 @@ namespace Elvelin.MyFarm.Animations
 
         private float _duration;
 
+        // The side (1 or -1) the pivot was last moved to; 0 before the first run.
+        private int _side;
+
         public void SetDuration(float value)
         {
             _duration = value;
@@ -51,10 +54,12 @@ namespace Elvelin.MyFarm.Animations
                 var randomValue = random.Next(0,100) % 2 == 0 ? 1 : -1;
 
                 // The anchor is moved maxX widths outside the entity. The position is moved by the
-                // same amount, so the sprite stays where it is on screen.
+                // same amount, less the side an earlier run moved it to, so the sprite stays where
+                // it is on screen.
                 Parent.AnchorPoint = new CCPoint(-1 * _maxX * randomValue, _maxY);
 
-                Parent.Position = new CCPoint(Parent.Position.X - _maxX * Parent.ScaledContentSize.Width * randomValue, Parent.Position.Y);
+                Parent.Position = new CCPoint(Parent.Position.X - _maxX * Parent.ScaledContentSize.Width * (randomValue - _side), Parent.Position.Y);
+                _side = randomValue;
 
                 // The sign of the angle follows the chosen side, so the entity always tilts away
                 // from the pivot.

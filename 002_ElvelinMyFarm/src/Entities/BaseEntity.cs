@@ -81,8 +81,11 @@ namespace Elvelin.MyFarm.Entities
             sound = sound ?? _sound;
             if (sound != null)
             {
+                // An entity without a Sound of its own gets its service with the first sound.
+                _soundService = _soundService ?? new SoundService(sound);
                 _soundService.Sound = sound;
-                await _soundService.Play(delaySeconds);
+                // Play gives null while the service still plays; the call then ends at once.
+                await (_soundService.Play(delaySeconds) ?? Task.CompletedTask);
             }
         }
 
@@ -104,11 +107,12 @@ namespace Elvelin.MyFarm.Entities
             sound = sound ?? _sound;
             if (sound != null)
             {
-                // This checks the entity's own _sound, not the sound passed in. It returns without
-                // playing if that one is playing.
-                if (_sound.IsPlaying) { return; }
+                // This checks the entity's own _sound, or the sound passed in when it has none. It
+                // returns without playing if that one is playing.
+                if ((_sound ?? sound).IsPlaying) { return; }
+                _soundService = _soundService ?? new SoundService(sound);
                 _soundService.Sound = sound;
-                await _soundService.Play(delaySeconds);
+                await (_soundService.Play(delaySeconds) ?? Task.CompletedTask);
             }
         }
     }

@@ -48,16 +48,17 @@ namespace Elvelin.MyFarm.Entities
                     {
                         if (s is WalkingAnimalHead)
                             s.Position = s.Position.InvertX;
-
-                        // This runs once per sprite child, so each add-on is mirrored as many
-                        // times as there are sprites.
-                        foreach(var addOn in AddOns)
-                        {
-                            var addOnSprite = (CocosSharp.CCNode)addOn;
-                            addOnSprite.Position = addOnSprite.Position.InvertX;
-                        }
                     }
                     (s as CocosSharp.CCSprite).FlipX = value;
+                }
+                // Each add-on is mirrored once, after the sprites.
+                if (value != _flipX)
+                {
+                    foreach(var addOn in AddOns)
+                    {
+                        var addOnSprite = (CocosSharp.CCNode)addOn;
+                        addOnSprite.Position = addOnSprite.Position.InvertX;
+                    }
                 }
                 _flipX = value;
             }
@@ -238,7 +239,7 @@ namespace Elvelin.MyFarm.Entities
         {
             if (TalkBubble != null && (Box==null || Box.IsDismissed()))
             {
-                TalkBubble?.ShowUp();
+                await TalkBubble.ShowUp();
             }
         }
     }

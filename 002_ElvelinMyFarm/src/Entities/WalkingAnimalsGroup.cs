@@ -127,7 +127,7 @@ namespace Elvelin.MyFarm.Entities
         {
             foreach (var walkingAnimal in WalkingAnimals)
             {
-                if (walkingAnimal.ContainsPoint(point, 1.0f, 100f))
+                if (walkingAnimal.ContainsPoint(point, factor, minSize))
                 {
                     _lastClickedAnimal = walkingAnimal;
                     return true;

@@ -12,16 +12,20 @@ namespace Elvelin.MyFarm.Helpers
     {
         private int _clickNo;
 
+        // Counts the windows, so a window's timer resets only its own taps.
+        private int _window;
+
         public void TestLock(System.Action whenUnlockedAction, CCNode parent)
         {
             // The first tap starts a 1.5 second window; when it ends, the count resets even if the
             // third tap never came.
             if (_clickNo == 0)
             {
+                var window = ++_window;
                 Task.Delay(1500)
                     .ContinueWith(t =>
                     {
-                        _clickNo = 0;
+                        if (window == _window) { _clickNo = 0; }
                     });
             }
 

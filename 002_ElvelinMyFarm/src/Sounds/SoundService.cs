@@ -1,3 +1,4 @@
+using System.Threading;
 using System.Threading.Tasks;
 using CocosSharp;
 
@@ -11,6 +12,7 @@ namespace Elvelin.MyFarm.Sounds
 		public BaseSound Sound { get; set; }
 		private int? _talkSoundId;
 		private Task _soundTask;
+		private CancellationTokenSource _stop;
 
 		public SoundService (BaseSound sound)
 		{
@@ -19,10 +21,14 @@ namespace Elvelin.MyFarm.Sounds
 
 		public void Stop()
 		{
-			if(_talkSoundId != null)
+			// Cancelling also ends a play that is still waiting out its start delay, so it never
+			// starts.
+			_stop?.Cancel();
+			if(_talkSoundId != null || _soundTask != null)
 			{
 				_soundTask = null;
-				CCAudioEngine.SharedEngine.StopEffect((int)_talkSoundId);
+				if (_talkSoundId != null) { CCAudioEngine.SharedEngine.StopEffect((int)_talkSoundId); }
+				_talkSoundId = null;
 				Sound.IsPlaying = false;
 			}
 		}
@@ -31,24 +37,28 @@ namespace Elvelin.MyFarm.Sounds
 		{
 			// A call while the previous play task is running returns null, so awaiting callers
 			// must allow for a null task.
-			if (Sound == null || _soundTask != null && _soundTask.Status == TaskStatus.Running)
+			if (Sound == null || _soundTask != null && !_soundTask.IsCompleted)
 			{
 				return null;
 			}
 
 			// IsPlaying becomes true before the delay, so it also covers the waiting time before
-			// the sound starts.
+			// the sound starts. The play keeps its own sound, even if Sound is swapped meanwhile.
+			var sound = Sound;
+			var stop = _stop = new CancellationTokenSource();
+			sound.IsPlaying = true;
 			_soundTask = Task.Run(async () =>
 			{
-				Sound.IsPlaying = true;
-				await Task.Delay((int) (delaySeconds*1000));
-				_talkSoundId = CCAudioEngine.SharedEngine.PlayEffect(Sound.Url);
+				await Task.Delay((int) (delaySeconds*1000), stop.Token);
+				_talkSoundId = CCAudioEngine.SharedEngine.PlayEffect(sound.Url);
 				// The task ends after LengthInSec has elapsed, not when the audio engine finishes
 				// the effect.
-				await Task.Delay((int) (Sound.LengthInSec*1000));
+				await Task.Delay((int) (sound.LengthInSec*1000), stop.Token);
 			}).ContinueWith(x => 
 			    {
-			    	Sound.IsPlaying = false;
+					// A play that Stop ended leaves the state to Stop and to the play after it.
+					if (stop.IsCancellationRequested) { return; }
+			    	sound.IsPlaying = false;
 					_talkSoundId = null;
 
 				});
