@@ -110,9 +110,7 @@ namespace Elvelin.MyFarm.Entities
                 // This checks the entity's own _sound, or the sound passed in when it has none. It
                 // returns without playing if that one is playing.
                 if ((_sound ?? sound).IsPlaying) { return; }
-                _soundService = _soundService ?? new SoundService(sound);
-                _soundService.Sound = sound;
-                await (_soundService.Play(delaySeconds) ?? Task.CompletedTask);
+                await PlaySound(sound, delaySeconds);
             }
         }
     }
