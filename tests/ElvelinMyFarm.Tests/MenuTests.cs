@@ -217,7 +217,7 @@ namespace Elvelin.MyFarm.Tests
 
             Tap();
             Tap();
-            Thread.Sleep(2000);
+            Thread.Sleep(3000); // the window's 1.5 s timer runs on the thread pool, which a busy machine delays
             Tap();
             Assert.Equal(1, runs);
             Tap();

@@ -23,6 +23,16 @@ namespace Elvelin.MyFarm.Tests
             Assert.Equal(times, Plays(phone, sound));
         }
 
+        /// <summary>
+        /// Waits in real time, with the game's clock held (a flying object leaves after 5 s of it),
+        /// until the entity's sound has ended; its play task completes just after it clears IsPlaying.
+        /// </summary>
+        static void Quiet(BaseEntity entity)
+        {
+            SpinWait.SpinUntil(() => !entity.Sound.IsPlaying, 10000);
+            Thread.Sleep(100);
+        }
+
         [Fact]
         public void BigCloudRainsSmallCloudWhistlesAndCloudsThatLeaveAreReplaced()
         {
@@ -81,7 +91,7 @@ namespace Elvelin.MyFarm.Tests
             phone.Tap(900, 400);
             var flying = (BaseEntity)phone.OnLayer<IDynamicObject>().Single();
             Heard(phone, flying.Sound.Url);
-            phone.Until(() => !flying.Sound.IsPlaying);
+            Quiet(flying);
             phone.Tap(flying);
             Heard(phone, flying.Sound.Url, 2);
 
@@ -89,7 +99,8 @@ namespace Elvelin.MyFarm.Tests
             phone.Tap(400, 60);
             var land = (BaseEntity)phone.OnLayer<IDynamicLandObject>().Single();
             Assert.True(land.PositionWorldspace.Y < GlobalSettings.Instance.GrassMaxY);
-            phone.Until(() => Plays(phone, "") > sounds && !land.Sound.IsPlaying); // its greeting
+            phone.Until(() => Plays(phone, "") > sounds); // its greeting
+            Quiet(land);
             sounds = Plays(phone, "");
             phone.Tap(land);
             Func<bool> answered = () => land is Mushroom ? land.Parent == null : Plays(phone, "") > sounds && land.Parent != null;
@@ -158,7 +169,7 @@ namespace Elvelin.MyFarm.Tests
             Assert.Contains(vehicle.GetType().Name, "Aeroplane Tractor Train PoliceCar");
             Heard(phone, vehicle.Sound.Url);
             // A tap is heard once the drive's own sound has ended.
-            phone.Until(() => !vehicle.Sound.IsPlaying);
+            Quiet(vehicle);
             phone.Tap(vehicle, dy: 30);
             Heard(phone, vehicle.Sound.Url, 2);
         }
