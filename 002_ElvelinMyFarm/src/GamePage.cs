@@ -31,7 +31,6 @@ namespace Elvelin.MyFarm
         EventAggregator _eventAggregator;
         GameLayer _gameLayer;
         CCGameView _nativeGameView;
-        Scheduler _scheduler;
 
         /// <summary>
         /// Width and Height must be set before the view is created, because LoadGame builds the
@@ -136,7 +135,6 @@ namespace Elvelin.MyFarm
                 _nativeGameView.RunWithScene(MenuScene);
                 languageService.Initialize();
                 CreateGameScene(_nativeGameView, container);
-                _scheduler = container.Resolve<Scheduler>();
             }
 
         }
@@ -192,13 +190,12 @@ namespace Elvelin.MyFarm
         }
 
         /// <summary>
-        /// Undoes the stop request: the background music plays again at the volume the settings
-        /// left, and the scheduler ticks again.
+        /// Undoes the stop request's music stop: the background music plays again at the volume
+        /// the settings left. The scheduler restarts its own ticks.
         /// </summary>
         public void OnEventHandler(GameResumed e)
         {
             CCAudioEngine.SharedEngine.PlayBackgroundMusic(@"Sounds/backgroundLong.wav", true);
-            _scheduler.Resume();
         }
     }
 }

@@ -9,7 +9,8 @@ namespace Elvelin.MyFarm.Factories
     /// </summary>
     public class Scheduler :CCNode,
         ISubscriber<TouchEnded>,
-        ISubscriber<StopRequest>
+        ISubscriber<StopRequest>,
+        ISubscriber<GameResumed>
     {
         /// <summary>
         /// The timers are static, so they keep counting across Scheduler instances and scenes.
@@ -55,9 +56,9 @@ namespace Elvelin.MyFarm.Factories
         }
 
         /// <summary>
-        /// Starts the ticks again after a stop request.
+        /// Starts the ticks again when the game resumes after a stop request.
         /// </summary>
-        public void Resume()
+        public void OnEventHandler(GameResumed e)
         {
             Schedule(OnTick, 10);
         }
