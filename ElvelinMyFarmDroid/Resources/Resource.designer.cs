@@ -37,7 +37,7 @@ namespace Elvelin.MyFarm.Droid
 			public const int app_name = 2130903040;
 			
 			// aapt resource value: 0x7F030001
-			public const int appusesdk_app_id = 2130903041;
+			public const int google_app_id = 2130903041;
 			
 			private String()
 			{

@@ -178,7 +178,7 @@ namespace Elvelin.MyFarm.Droid
             MobileAds.Initialize(_mContext);
             // Fails fast when the app id resource still holds the placeholder, before any ad or
             // analytics work.
-            if (GetString(Resource.String.appusesdk_app_id) == "YOUR-APP-ID")
+            if (GetString(Resource.String.google_app_id) == "YOUR-APP-ID")
             {
                 throw new Exception("Invalid google-services.json file.  Make sure you've downloaded your own config file and added it to your app project with the 'GoogleServicesJson' build action.");
             }
