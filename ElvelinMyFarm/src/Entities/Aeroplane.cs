@@ -79,8 +79,8 @@ namespace Elvelin.MyFarm.Entities
 
         public async void MoveOut()
         {
-            var moveOutAction = new StopAction(this);
-            RunAction(moveOutAction);
+            var stopAction = new StopAction(this);
+            RunAction(stopAction);
 
             // This multiplies the stored speed, so repeated calls keep multiplying it.
             // _hiddenPoint must already be set by StartMainAnimation.

@@ -54,8 +54,8 @@ namespace Elvelin.MyFarm.Entities
 
         public async void MoveOut()
         {
-            var moveOutAction = new StopAction(this);
-            RunAction(moveOutAction);
+            var stopAction = new StopAction(this);
+            RunAction(stopAction);
 
             FlyAction.Speed *= 4;
 

@@ -27,9 +27,9 @@ namespace Elvelin.MyFarm.Entities
         public async Task OpenBox()
         {
             var framesAction = new FramesAction(this);
-            var r =  await RunActionAsync(framesAction.RunOnce);
+            var state =  await RunActionAsync(framesAction.RunOnce);
             // The main frame is restored only after the one-shot animation completes.
-            if(r.IsDone)
+            if(state.IsDone)
             {
                 SpriteFrame = MainFrame;
             }

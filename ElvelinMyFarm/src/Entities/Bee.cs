@@ -65,8 +65,8 @@ namespace Elvelin.MyFarm.Entities
 
         public async void MoveOut()
         {
-            var moveOutAction = new StopAction(this);
-            RunAction(moveOutAction);
+            var stopAction = new StopAction(this);
+            RunAction(stopAction);
 
             var point = GameHelpers.GetRandomPositionLeftRightOutside(VisibleBoundsWorldspace);
             await Move(point);

@@ -33,7 +33,7 @@ namespace Elvelin.MyFarm.Entities
             boarSmall.HiddenPointRight = new CCPoint(globalS.MaxX + boarBig.ScaledContentSize.Width,
                 boarSmall.StartPoint.Y);
 
-            WalkingAnimals = new List<WalkingAnimal>() {(WalkingAnimal) boarBig, boarSmall};
+            WalkingAnimals = new List<WalkingAnimal>() {boarBig, boarSmall};
         }
 
         /// <summary>

@@ -140,7 +140,7 @@ namespace Elvelin.MyFarm.Entities
             soundService.Play();
 
             var text = LanguageTexts.BoxRemove;
-            // German text gets a width of 30 instead of 35.
+            // German text gets a font size of 30 instead of 35.
             ToastService.Add(text, GlobalSettings.CurrentLanguage == Enums.Language.German ? 30 : 35, 5, Parent.Parent, true);
         }
 

@@ -28,7 +28,7 @@ namespace Elvelin.MyFarm.Entities
             FlyFramesAction = new FramesAction(this, null, 0.1f);
             FlyAction = new FlyAction(this, 250f);
             // The random drift reuses FlyAction, so both fly at the 250 speed.
-            FlyRandomAction = new FlyRandomAction(FlyAction, 15, 0.14f, 0.20f); ;
+            FlyRandomAction = new FlyRandomAction(FlyAction, 15, 0.14f, 0.20f);
 
             IsMoving = true;
             DayTimeAllowed = DayTime.Day;

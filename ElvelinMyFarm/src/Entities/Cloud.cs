@@ -50,9 +50,9 @@ namespace Elvelin.MyFarm.Entities
             var bb = BoundingBoxTransformedToWorld;
             // Hit area is the top part of the box of that height, so taps on the falling rain
             // below do not count.
-            var bb2 = new CocosSharp.CCRect(bb.MinX, bb.MaxY - _heightWithoutRain, bb.Size.Width, _heightWithoutRain);
+            var hitArea = new CocosSharp.CCRect(bb.MinX, bb.MaxY - _heightWithoutRain, bb.Size.Width, _heightWithoutRain);
 
-            return bb2.ContainsPoint(point);
+            return hitArea.ContainsPoint(point);
         }
 
         public async void FallRain()
@@ -87,7 +87,7 @@ namespace Elvelin.MyFarm.Entities
             _whistleSoundTask = PlaySound(whistleSound);
             SpriteFrame = _whistleFrame;
 
-            //Stop sounnd
+            //wait for the sound to end
             await _whistleSoundTask;
             SpriteFrame = MainFrame;
             _whistleSoundTask = null;

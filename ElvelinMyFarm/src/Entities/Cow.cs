@@ -14,8 +14,8 @@ namespace Elvelin.MyFarm.Entities
 
             Body = new WalkingAnimalBody("Images/Cow/cowBody.plist") { AnchorPoint = CocosSharp.CCPoint.AnchorMiddleBottom };
             Head = new WalkingAnimalHead("Images/Cow/cowHead.plist") { AnchorPoint = CocosSharp.CCPoint.AnchorMiddleBottom, Position = PointFactory.GetScaled(-190, 150) };
-            // Same anchor and offset pattern as the head, so it is mirrored with the head when
-            // FlipX changes.
+            // Placed by the head; as an add-on it is mirrored along with the head when FlipX
+            // changes.
             _beal = new BaseEntity("Images\\Cow\\cowBeal1.png") { AnchorPoint = CocosSharp.CCPoint.AnchorMiddleTop, Position = PointFactory.GetScaled(-170, 158) };
 
             TalkBubble = new TalkBubble();

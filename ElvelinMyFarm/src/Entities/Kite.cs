@@ -51,8 +51,8 @@ namespace Elvelin.MyFarm.Entities
 
         public async void MoveOut()
         {
-            StopAction stopRoClouds = new StopAction(this);
-            RunAction(stopRoClouds);
+            StopAction stopAction = new StopAction(this);
+            RunAction(stopAction);
 
             // Each dismissal multiplies speed by four again.
             FlyAction.Speed = FlyAction.Speed * 4;

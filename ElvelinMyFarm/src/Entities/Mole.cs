@@ -49,10 +49,10 @@ namespace Elvelin.MyFarm.Entities
         public async void Dismiss()
         {
             // The mole vanishes first, then the dirt, reversing the order in which they appeared.
-            var disapAction = new DisappearAction(MoleAnimal, 0.3f, Direction.Vertical);
-            await disapAction.Run();
-            var disapAction2 = new DisappearAction(Dirt, 0.1f, Direction.Vertical);
-            await disapAction2.Run();
+            var moleDisappearAction = new DisappearAction(MoleAnimal, 0.3f, Direction.Vertical);
+            await moleDisappearAction.Run();
+            var dirtDisappearAction = new DisappearAction(Dirt, 0.1f, Direction.Vertical);
+            await dirtDisappearAction.Run();
             RemoveFromParent(true);
             Dispose();
         }
@@ -77,10 +77,10 @@ namespace Elvelin.MyFarm.Entities
         public async void StartMainAnimation()
         {
             // The dirt appears before the mole, so the mole seems to climb out of it.
-            var disappearAction = new AppearAction(Dirt, 0.5f, Direction.Vertical);
-            await disappearAction.Run();
-            var m = new AppearAction(MoleAnimal, 0.5f, Direction.Vertical);
-            await m.Run();
+            var dirtAppearAction = new AppearAction(Dirt, 0.5f, Direction.Vertical);
+            await dirtAppearAction.Run();
+            var moleAppearAction = new AppearAction(MoleAnimal, 0.5f, Direction.Vertical);
+            await moleAppearAction.Run();
         }
     }
 }

@@ -98,8 +98,8 @@ namespace Elvelin.MyFarm.Entities
 
         public async void MoveOut()
         {
-            StopAction stopRoClouds = new StopAction(this);
-            RunAction(stopRoClouds);
+            StopAction stopAction = new StopAction(this);
+            RunAction(stopAction);
 
             // Speed is multiplied on every call, so dismissing twice leaves it 16 times faster.
             MoveAction.Speed = MoveAction.Speed * 4;

@@ -16,7 +16,7 @@ namespace Elvelin.MyFarm.Entities
         #endregion
 
         /// <summary>
-        /// Stork walks at half the default body speed and has a talk bubble but no box.
+        /// Stork with a talk bubble but no box.
         /// </summary>
         public StorkBox()
         {
@@ -65,7 +65,7 @@ namespace Elvelin.MyFarm.Entities
 
             Head.RunActionAsync(Head.TalkAction.RepeatForever);
             PublishClickCount();
-            Task t = Task.Run(async () =>
+            Task soundTask = Task.Run(async () =>
             {
                 // Stops any earlier talk sound so presses do not overlap.
                 if (TalkSoundId.HasValue)
@@ -76,7 +76,7 @@ namespace Elvelin.MyFarm.Entities
                     // Waits the known sound length, e.g. 2.1 s, so 2100 ms.
                     await Task.Delay((int)(TalkSound.LengthInSec * 1000));
             });
-            await Task.WhenAny(t);
+            await Task.WhenAny(soundTask);
             RunAction(new StopAction(Head));
         }
 

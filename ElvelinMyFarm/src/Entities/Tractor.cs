@@ -116,8 +116,8 @@ namespace Elvelin.MyFarm.Entities
 
         public async void MoveOut()
         {
-            var moveOutAction = new StopAction(this);
-            RunAction(moveOutAction);
+            var stopAction = new StopAction(this);
+            RunAction(stopAction);
 
             // This multiplies the stored speed. A later call to Move keeps the faster speed, and
             // each call to MoveOut multiplies it again.

@@ -89,9 +89,9 @@ namespace Elvelin.MyFarm.Entities
                 Position = PointFactory.GetScaled(-208, 15),
             };
 
-            var ffk = new FruitsBuilder();
+            var fruitsBuilder = new FruitsBuilder();
             // Picked at random for each train, so every train carries a different fruit.
-            var ovocie = ffk.GetRandom().Build(false);
+            var ovocie = fruitsBuilder.GetRandom().Build(false);
             ovocie.AnchorPoint = CCPoint.AnchorMiddleBottom;
             ovocie.Position = PointFactory.GetScaled(-200, 15);
 
@@ -121,9 +121,9 @@ namespace Elvelin.MyFarm.Entities
 
         private void OnTouchesBegan(global::System.Collections.Generic.List<CCTouch> touches, CCEvent touchEvent)
         {
-            var stopAction1 = new StopAction(this);
+            var stopAction = new StopAction(this);
 
-            RunAction(stopAction1);
+            RunAction(stopAction);
 
             _x -= 2;
             // This uses raw units, while the other wheels use PointFactory.GetScaled, so the wheel
@@ -169,8 +169,8 @@ namespace Elvelin.MyFarm.Entities
 
         public async void MoveOut()
         {
-            StopAction stopRoClouds = new StopAction(this);
-            RunAction(stopRoClouds);
+            StopAction stopAction = new StopAction(this);
+            RunAction(stopAction);
 
             // Speed multiplies by four on every dismissal and is never reset.
             MoveAction.Speed = MoveAction.Speed * 4;

@@ -56,8 +56,7 @@ namespace Elvelin.MyFarm.Entities
                 {
                     foreach(var addOn in AddOns)
                     {
-                        var addOnSprite = (CocosSharp.CCNode)addOn;
-                        addOnSprite.Position = addOnSprite.Position.InvertX;
+                        addOn.Position = addOn.Position.InvertX;
                     }
                 }
                 _flipX = value;
@@ -73,10 +72,10 @@ namespace Elvelin.MyFarm.Entities
                 if (HiddenPointRight == null)
                     return null;
 
-                var middleBottom = Gs.MaxX / 2;
+                var middleX = Gs.MaxX / 2;
                 // Mirror of the right point about the screen centre, e.g. MaxX 1000 and right X
                 // 1100 give left X -100.
-                var hiddenPointX = middleBottom - Math.Abs(HiddenPointRight.Value.X - (Gs.MaxX / 2));
+                var hiddenPointX = middleX - Math.Abs(HiddenPointRight.Value.X - (Gs.MaxX / 2));
                 return new PointF(hiddenPointX, HiddenPointRight.Value.Y);
             }
         }

@@ -237,7 +237,7 @@ namespace Elvelin.MyFarm.Entities.Features
             var fruit = tree?.CurrentFruit;
             // Fires on each single tap of the tree while its current fruit's name contains "plum".
             // The check is case-sensitive.
-            if (fruit?.Name?.Contains("plum") == true && (tree as TreeWithFruits).ContainsPoint(e.Points.First(), 1))
+            if (fruit?.Name?.Contains("plum") == true && tree.ContainsPoint(e.Points.First(), 1))
             {
                 _eventAggregator.PublishEvent(new BoxRemoveReq(Name));
             }
