@@ -108,7 +108,6 @@ namespace Elvelin.MyFarm
 
         public void OnEventHandler(ChangeSkyColor e)
         {
-            var gt = Scheduler.GlobalTimer;
             Color = e.Color;
         }
     }

@@ -94,8 +94,8 @@ namespace Elvelin.MyFarm
                 // The scale is measured against a 1280x720 baseline, and the smaller axis wins so
                 // the scene fits in both directions. For example, 1920x1200 gives 1.5 and 1.667,
                 // so Scale is 1.5.
-                var widthScale = Width / 1280f;
-                var heightScale = Height / 720f;
+                var widthScale = Width / GlobalSettings.WBaseline;
+                var heightScale = Height / GlobalSettings.HBaseline;
 
                 GlobalSettings.Scale = widthScale < heightScale ? widthScale : heightScale;
                 // Sprite textures are authored for the baseline, so content size is divided by

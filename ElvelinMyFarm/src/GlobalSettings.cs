@@ -13,8 +13,8 @@ namespace Elvelin.MyFarm
         /// <summary>
         /// Baseline resolution; GamePage.LoadGame uses the same 1280x720 numbers to compute Scale.
         /// </summary>
-        private const float WBaseline = 1280f;
-        private const float HBaseline = 720f;
+        internal const float WBaseline = 1280f;
+        internal const float HBaseline = 720f;
 
         GlobalSettings()
         {

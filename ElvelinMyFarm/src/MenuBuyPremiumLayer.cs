@@ -43,7 +43,6 @@ namespace Elvelin.MyFarm
         private void AddScennery()
         {
             // Static background.
-            float scale = GlobalSettings.Scale;
             // The English artwork is the default for every language not listed below. Brazilian
             // and Portuguese share one image.
             string img = "Images/System/buyScreenEng.png";

@@ -190,7 +190,7 @@ namespace Elvelin.MyFarm
             _buttonsMenuLeft.ZOrder = -4;
             _buttonsMenuLeft.AnchorPoint = CCPoint.AnchorMiddle;
             _buttonsMenuLeft.PositionY = _globalSettings.MaxY * 0.45f - _buttonsMenuLeft.ContentSize.Height*0.05f;
-            // Scaling the cow on line 92 must come first, since this and the other menus are
+            // Scaling the cow above must come first, since this and the other menus are
             // placed from its scaled width. For example, MaxX 1280 and a 480-wide cow put the menu
             // at X 100.
             _buttonsMenuLeft.PositionX = (_globalSettings.MaxX - _cowFront.ScaledContentSize.Width)/8;

@@ -22,10 +22,10 @@ namespace Elvelin.MyFarm.Events
         /// <summary>
         /// The LayerOrder enum value is converted to its integer z order.
         /// </summary>
-        public AddGameLayerChild(CCNode child, LayerOrder backgroundLayer)
+        public AddGameLayerChild(CCNode child, LayerOrder layerOrder)
         {
             Child = child;
-            ZOrder = (int)backgroundLayer;
+            ZOrder = (int)layerOrder;
         }
     }
 }

@@ -21,10 +21,10 @@ namespace Elvelin.MyFarm.Events
         /// <summary>
         /// The LayerOrder value is used directly as the numeric z order.
         /// </summary>
-        public AddMenuLayerChild(BaseEntity child, LayerOrder backgroundLayer)
+        public AddMenuLayerChild(BaseEntity child, LayerOrder layerOrder)
         {
             Child = child;
-            ZOrder = (int)backgroundLayer;
+            ZOrder = (int)layerOrder;
         }
     }
 }

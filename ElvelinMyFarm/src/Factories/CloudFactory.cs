@@ -96,8 +96,8 @@ namespace Elvelin.MyFarm.Factories
             // drifts in from offscreen.
             cloud.Position = new CocosSharp.CCPoint(_gs.MaxX + cloud.ScaledContentSize.Width, cloudOld.Position.Y);
             cloud.ScaleCustom = cloudOld.ScaleCustom;
-            // Replacement clouds use z order -10 instead of a LayerOrder value.
-            _eventAggregator.PublishEvent(new AddGameLayerChild(cloud, -10));
+            // Replacement clouds always go on the Clouds layer, whatever layer the old cloud was on.
+            _eventAggregator.PublishEvent(new AddGameLayerChild(cloud, LayerOrder.Clouds));
             cloud.MoveToTheBound(Enums.Direction.Left);
             cloudOld.MoveOutside(Enums.Direction.Left);
         }

@@ -42,8 +42,8 @@ namespace Elvelin.MyFarm.Factories
             // time, this never ends.
             while (_buildedObject == null)
             {
-                Type object2 = _dynamicObjects.OrderBy(x => Guid.NewGuid()).FirstOrDefault();
-                Get(object2);
+                Type dynamicObject = _dynamicObjects.OrderBy(x => Guid.NewGuid()).FirstOrDefault();
+                Get(dynamicObject);
             }
             return this;
         }

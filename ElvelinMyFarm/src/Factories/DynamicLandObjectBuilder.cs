@@ -41,8 +41,8 @@ namespace Elvelin.MyFarm.Factories
             while (_buildedObject == null)
             {
                 // Ordering by Guid shuffles the list, and the first item is the pick.
-                Type object2 = _dynamicObjects.OrderBy(x => Guid.NewGuid()).FirstOrDefault();
-                Get(object2);
+                Type dynamicObject = _dynamicObjects.OrderBy(x => Guid.NewGuid()).FirstOrDefault();
+                Get(dynamicObject);
             }
             return this;
         }

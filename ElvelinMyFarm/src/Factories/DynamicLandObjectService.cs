@@ -34,13 +34,13 @@ namespace Elvelin.MyFarm.Factories
 
         public void Add(CCPoint clickPoint)
         {
-            var obj = _dynamicLandObjectBuider
+            var landObject = _dynamicLandObjectBuider
                 .GetRandom()
                 .Build();
             
             // The object is listed before being added to the layer, so the cleanup below must run
             // only after the publish sets its Parent.
-            Objects.Add(obj);
+            Objects.Add(landObject);
 
             // The tap height snaps to one of five grass rows, each with its own draw order. With
             // GrassMaxY 500, a tap at 230 is at least 100 and at least 200, so it lands at 0.5 *
@@ -56,19 +56,19 @@ namespace Elvelin.MyFarm.Factories
             if (oldY >= 0.60 * maxY) { newY = 0.7f * maxY; newLayerOrder = LayerOrder.OnGrass3; }
             if (oldY >= 0.80 * maxY) { newY = 0.9f * maxY; newLayerOrder = LayerOrder.OnGrass4; }
 
-            (obj as BaseEntity).StartPoint = new CCPoint(clickPoint.X, newY);
-            (obj as BaseEntity).Position = (obj as BaseEntity).StartPoint;
+            (landObject as BaseEntity).StartPoint = new CCPoint(clickPoint.X, newY);
+            (landObject as BaseEntity).Position = (landObject as BaseEntity).StartPoint;
 
-            _eventAggregator.PublishEvent(new AddGameLayerChild(obj  as BaseEntity, newLayerOrder));
+            _eventAggregator.PublishEvent(new AddGameLayerChild(landObject  as BaseEntity, newLayerOrder));
 
-            var b = obj as BaseEntity;
-            if (b.Sound == null)
-                b.Sound = new BaseSound("Sounds/appear02_silent.wav", 1.6f);
+            var landObjectEntity = landObject as BaseEntity;
+            if (landObjectEntity.Sound == null)
+                landObjectEntity.Sound = new BaseSound("Sounds/appear02_silent.wav", 1.6f);
             // Every land object tries its sound. Unlike drag objects, there is no check on a
             // previous sound.
-            b.PlayIfIsNotPlaying();
+            landObjectEntity.PlayIfIsNotPlaying();
 
-            obj.StartMainAnimation();
+            landObject.StartMainAnimation();
 
             RemoveOldestIfTooMany();
 

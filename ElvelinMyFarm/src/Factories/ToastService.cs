@@ -76,9 +76,9 @@ namespace Elvelin.MyFarm.Factories
         public static void DismissToasts(CCNode layer)
         {
             var toasts = layer.Children.Where(x => x is Toast);
-            foreach (var dynamicObject in toasts)
+            foreach (var toast in toasts)
             {
-                (dynamicObject as Toast).Dismiss();
+                (toast as Toast).Dismiss();
             }
         }
 

@@ -35,36 +35,36 @@ namespace Elvelin.MyFarm.Factories
         public void AddForMove(CCPoint startPoint)
         {
             var set = GlobalSettings.Instance;
-            BaseEntity obj;
+            BaseEntity bubbleOrStar;
 
             // The choice is fixed when the object is made; a later DayTimeChanged event removes it
             // if the new time does not allow it.
             if (set.DayTime == DayTime.Day)
-                obj = new Bubble();
+                bubbleOrStar = new Bubble();
             else
-                obj = new Star();
+                bubbleOrStar = new Star();
 
-            _eventAggregator.PublishEvent(new AddGameLayerChild(obj, LayerOrder.RainbowAndStars));
+            _eventAggregator.PublishEvent(new AddGameLayerChild(bubbleOrStar, LayerOrder.RainbowAndStars));
 
-            Objects.Add(obj);
+            Objects.Add(bubbleOrStar);
 
             // Random.Next's upper bound is exclusive, so the shift runs from -100 to 99 times MaxX
             // / 2000. With MaxX 1000, that is -50 to 49.5 points, the same on both axes.
             float randomShift = new Random().Next(-100, 100) * set.MaxX / 2000;
-            obj.Position = startPoint.Offset(randomShift, randomShift);
+            bubbleOrStar.Position = startPoint.Offset(randomShift, randomShift);
 
-            if (obj.Sound == null)
-                obj.Sound = new BaseSound("Sounds/appear02_silent.wav", 1.6f);
+            if (bubbleOrStar.Sound == null)
+                bubbleOrStar.Sound = new BaseSound("Sounds/appear02_silent.wav", 1.6f);
 
             // Only one spawn sound plays at a time, so a fast drag does not stack the same sound
             // many times.
             if (_lastSound == null || !_lastSound.IsPlaying)
             {
-                obj.PlayIfIsNotPlaying();
-                _lastSound = obj.Sound;
+                bubbleOrStar.PlayIfIsNotPlaying();
+                _lastSound = bubbleOrStar.Sound;
             }
 
-            (obj as IDynamicObject).StartMainAnimation();
+            (bubbleOrStar as IDynamicObject).StartMainAnimation();
 
             // This runs after the new object is added, so the list is never empty when the oldest
             // entry is taken.
@@ -79,7 +79,7 @@ namespace Elvelin.MyFarm.Factories
         {
             RemoveDismissedObjects();
 
-            if (Objects.Count > 0)
+            if (Objects.Count > MaxDynamicObjects)
             {
                 var oldest = Objects.First();
                 RemoveObject(oldest);

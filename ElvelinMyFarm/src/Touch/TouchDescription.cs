@@ -28,7 +28,7 @@ namespace Elvelin.MyFarm.Touch
             Distance = GameHelpers.CalculateDistance(_touchesEndedPoint, _touchesBeganPoint);
             // A zero duration makes Speed infinity, or NaN if the distance is also 0.
             Speed = Distance / Duration;
-            DistancePerc = ( Math.Abs((double)Distance / (double)bounds.MaxX)) * 100; 
+            DistancePerc = ( Math.Abs(Distance / bounds.MaxX)) * 100; 
         }
 
         CCPoint _touchesBeganPoint;

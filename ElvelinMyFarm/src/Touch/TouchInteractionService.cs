@@ -136,9 +136,9 @@ namespace Elvelin.MyFarm.Touch
             }
 
             //Scheduled objects
-            var obj = _scheduledObjectService.Objects.Where(x => (x as BaseEntity).ContainsPoint(e.Points.First(), 1));
+            var scheduledObjectsTouched = _scheduledObjectService.Objects.Where(x => (x as BaseEntity).ContainsPoint(e.Points.First(), 1));
 
-            foreach (var item in obj)
+            foreach (var item in scheduledObjectsTouched)
             {
                 if ((item as BaseEntity).ContainsPoint(e.Points.First(), 1) && (item as BaseEntity)?.Parent != null)
                 {

@@ -80,10 +80,9 @@ namespace Elvelin.MyFarm.Touch
 	    }
 
         /// <summary>
-        /// Despite the name, this returns the absolute vertical difference between the first and
-        /// last touch, not a percentage.
+        /// The absolute vertical difference between the first and last touch.
         /// </summary>
-        private float GetDistanceHorizontalPercent(List<CCTouch> touches)
+        private float GetDistanceVertical(List<CCTouch> touches)
         {
             // Null or empty input throws rather than returning zero.
             if (touches == null || !touches.Any())
