@@ -115,7 +115,7 @@ namespace Elvelin.MyFarm
         private void AddBuyNowButton()
         {
             float scale = GlobalSettings.Scale;
-            CCMenuItemImage item1 =
+            CCMenuItemImage itemBuy =
                 new CCMenuItemImage(
                 "Images/System/buttonEmpty.png",
                 "Images/System/buttonEmpty.png",
@@ -172,13 +172,13 @@ namespace Elvelin.MyFarm
                 labelRestore.ContentSize = new CCSize(500 * scale, 240 * scale);
             }
             // Wrapping the label in a menu item makes the text itself the restore button.
-            var item2 = new CCMenuItemLabel(labelRestore, obj =>
+            var itemRestore = new CCMenuItemLabel(labelRestore, obj =>
                 {
                     Restore(obj);
                 });
 
-            _buttonsMenu = new CCMenu(item1);
-            _buttonsMenuRestore = new CCMenu(item2);
+            _buttonsMenu = new CCMenu(itemBuy);
+            _buttonsMenuRestore = new CCMenu(itemRestore);
             AddChild(_buttonsMenu, 0);
             AddChild(_labelBuy, 0);
             AddChild(_buttonsMenuRestore, 0);

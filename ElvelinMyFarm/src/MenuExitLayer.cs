@@ -75,7 +75,7 @@ namespace Elvelin.MyFarm
 
         private void AddButtons()
         {
-            CCMenuItemImage bBack = new CCMenuItemImage(
+            CCMenuItemImage buttonYes = new CCMenuItemImage(
                 "Images/System/buttonEmpty.png",
                 "Images/System/buttonEmpty.png",
                 x =>
@@ -86,15 +86,15 @@ namespace Elvelin.MyFarm
             _labelYes = new CCLabelWorking(LanguageTexts.Yes ?? "", "Fonts/arial.ttf", 55, CCLabelFormat.SystemFont)
             {
                 Color = CCColor3B.Blue,
-                Position = new CCPoint(bBack.ContentSize.Width / 2f, bBack.ContentSize.Height / 2f),
+                Position = new CCPoint(buttonYes.ContentSize.Width / 2f, buttonYes.ContentSize.Height / 2f),
                 AnchorPoint = CCPoint.AnchorMiddle,
                 HorizontalAlignment = CCTextAlignment.Right
             };
-            bBack.AddChild(_labelYes);
+            buttonYes.AddChild(_labelYes);
 
 
 
-            CCMenuItemImage bBackStats = new CCMenuItemImage(
+            CCMenuItemImage buttonNo = new CCMenuItemImage(
                 "Images/System/buttonEmpty.png",
                 "Images/System/buttonEmpty.png",
                 x =>
@@ -105,21 +105,21 @@ namespace Elvelin.MyFarm
             _labelNo = new CCLabelWorking(LanguageTexts.No ?? "", "Fonts/arial.ttf", 55, CCLabelFormat.SystemFont)
             {
                 Color = CCColor3B.Blue,
-                Position = new CCPoint(bBack.ContentSize.Width / 2f, bBack.ContentSize.Height / 2f),
+                Position = new CCPoint(buttonYes.ContentSize.Width / 2f, buttonYes.ContentSize.Height / 2f),
                 AnchorPoint = CCPoint.AnchorMiddle,
                 HorizontalAlignment = CCTextAlignment.Right
             };
-            bBackStats.AddChild(_labelNo);
+            buttonNo.AddChild(_labelNo);
 
 
-            CCMenu bMenu = new CCMenu(bBack, bBackStats);
-            bMenu.AnchorPoint = CCPoint.AnchorMiddle;
+            CCMenu menuYesNo = new CCMenu(buttonYes, buttonNo);
+            menuYesNo.AnchorPoint = CCPoint.AnchorMiddle;
             // Gap between the Yes and No buttons grows with the global scale.
-            bMenu.AlignItemsHorizontally(40 * GlobalSettings.Scale);
-            bMenu.Position = new CCPoint(
+            menuYesNo.AlignItemsHorizontally(40 * GlobalSettings.Scale);
+            menuYesNo.Position = new CCPoint(
                 _globalSettings.MaxX * 0.5f,
                 _globalSettings.MaxY * 0.15f);
-            AddChild(bMenu, 0);
+            AddChild(menuYesNo, 0);
 
             _buttonRateUs = new CCMenuItemImage(
                 "Images/System/buttonRate.png",
@@ -127,18 +127,18 @@ namespace Elvelin.MyFarm
                 Rate);
 
 
-            CCMenu bMenu2 = new CCMenu(_buttonRateUs);
+            CCMenu menuRateUs = new CCMenu(_buttonRateUs);
 
 
-            bMenu2.AnchorPoint = CCPoint.AnchorUpperRight;
-            bMenu2.Scale = 0.7f;
-            bMenu2.AlignItemsHorizontally(40 * GlobalSettings.Scale);
+            menuRateUs.AnchorPoint = CCPoint.AnchorUpperRight;
+            menuRateUs.Scale = 0.7f;
+            menuRateUs.AlignItemsHorizontally(40 * GlobalSettings.Scale);
             // Places the rate menu using the background's current position and scaled size, so the
             // background must already exist when this runs.
-            bMenu2.Position = new CCPoint(
-                _imageBackground.PositionX + (_imageBackground.ScaledContentSize.Width / 2f - bMenu2.ScaledContentSize.Width / 2f) * 0.495f,
-                _imageBackground.PositionY - bMenu2.ContentSize.Height / 2f * 1.6f);
-            AddChild(bMenu2, 0);
+            menuRateUs.Position = new CCPoint(
+                _imageBackground.PositionX + (_imageBackground.ScaledContentSize.Width / 2f - menuRateUs.ScaledContentSize.Width / 2f) * 0.495f,
+                _imageBackground.PositionY - menuRateUs.ContentSize.Height / 2f * 1.6f);
+            AddChild(menuRateUs, 0);
 
         }
 
