@@ -11,7 +11,7 @@ namespace Elvelin.MyFarm
     {
         private static GlobalSettings _instance;
         /// <summary>
-        /// Baseline resolution; GamePage.LoadGame uses the same 1280x720 numbers to compute Scale.
+        /// Baseline resolution that GamePage.LoadGame measures Scale against.
         /// </summary>
         internal const float WBaseline = 1280f;
         internal const float HBaseline = 720f;
